@@ -1,0 +1,51 @@
+/*
+ * Lists cellular data speeds as consecutive codes from 0 to 0x23, and each name gives a bit rate
+ * and a modem or rate-adaption standard. CELLBEARERINFO.dwSpeed holds one of these codes. The
+ * values run in sequence and are not bit flags, so exactly one applies and they must never be
+ * combined with |.
+ */
+namespace EvveRix.Tapi
+{
+    public enum CELLDEVCONFIG_SPEED
+	{
+		/// <summary>
+		/// Zero is also the value a default-initialized CELLBEARERINFO holds in dwSpeed.
+		/// </summary>
+		SPEED_UNKNOWN		= 0x00000000,
+		SPEED_AUTO			= 0x00000001,
+		SPEED_300_V21		= 0x00000002,
+		SPEED_300_V110		= 0x00000003,
+		SPEED_1200_V22		= 0x00000004,
+		SPEED_1200_75_V23	= 0x00000005,
+		SPEED_1200_V110		= 0x00000006,
+		SPEED_1200_V120		= 0x00000007,
+		SPEED_2400_V22BIS	= 0x00000008,
+		SPEED_2400_V26TER	= 0x00000009,
+		SPEED_2400_V110		= 0x0000000A,
+		SPEED_2400_V120		= 0x0000000B,
+		SPEED_4800_V32		= 0x0000000C,
+		SPEED_4800_V110		= 0x0000000D,
+		SPEED_4800_V120		= 0x0000000E,
+		SPEED_9600_V32		= 0x0000000F,
+		SPEED_9600_V34		= 0x00000010,
+		SPEED_9600_V110	    = 0x00000011,
+		SPEED_9600_V120		= 0x00000012,
+		SPEED_14400_V34		= 0x00000013,
+		SPEED_14400_V110	= 0x00000014,
+		SPEED_14400_V120	= 0x00000015,
+		SPEED_19200_V34		= 0x00000016,
+		SPEED_19200_V110	= 0x00000017,
+		SPEED_19200_V120	= 0x00000018,
+		SPEED_28800_V34		= 0x00000019,
+		SPEED_28800_V110	= 0x0000001A,
+		SPEED_28800_V120	= 0x0000001B,
+		SPEED_38400_V110	= 0x0000001C,
+		SPEED_38400_V120	= 0x0000001D,
+		SPEED_48000_V110	= 0x0000001E,
+		SPEED_48000_V120	= 0x0000001F,
+		SPEED_56000_V110	= 0x00000020,
+		SPEED_56000_V120	= 0x00000021,
+		SPEED_56000_TRANSP	= 0x00000022,
+		SPEED_64000_TRANSP	= 0x00000023
+	}
+}

@@ -1,0 +1,53 @@
+/*
+ * Makes a button that auto-repeats while pressed. Pressing starts a Windows Forms timer that
+ * raises Click first after 400 ms and then every 200 ms. Releasing disposes the timer, and each
+ * change to _mouseDown is followed by Refresh so the control redraws.
+ */
+using System.Windows.Forms;
+using System;
+
+namespace ReflectionIT.Windows.Forms
+{
+   internal class UpDownButton : Control
+   {
+      private System.Windows.Forms.Timer _timer;
+      public bool Down = true;
+      private bool _mouseDown = false;
+      public UpDownButton() : base()
+      {
+         this.Width = 14;
+         this.Height = 20;
+      }
+
+      protected override void OnMouseDown(MouseEventArgs e)
+      {
+         base.OnMouseDown(e);
+         this._mouseDown = true;
+         this.Refresh();
+         // A fresh timer is created for each press, and OnMouseUp disposes it and clears the
+         // field.
+         this._timer = new System.Windows.Forms.Timer();
+         this._timer.Tick += new EventHandler(this.TimerTick);
+         this._timer.Interval = 400;
+         this._timer.Enabled = true;
+      }
+
+      protected override void OnMouseUp(MouseEventArgs e)
+      {
+         base.OnMouseUp(e);
+         this._timer.Enabled = false;
+         this._timer.Dispose();
+         this._timer = null;
+         this._mouseDown = false;
+         this.Refresh();
+      }
+
+      protected void TimerTick(object sender, EventArgs e)
+      {
+         // The tick calls OnClick directly, so listeners see repeats as ordinary clicks. Lowering
+         // the interval after the first tick gives the 400 ms delay followed by 200 ms repeats.
+         this.OnClick(new EventArgs());
+         this._timer.Interval = 200;
+      }
+   }
+}
