@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Text;
 using Microsoft.WindowsCE.Forms;
-using mPhoneSchedule;
 using EvveRix.Registry;
 using EvveRix.Registration;
 
@@ -143,7 +142,7 @@ namespace EvveRix.Registration
                     stHash = charArray[0].ToString() + stHash;
                     LastNum = Num;
                 }
-                stHash.Trim(" ".ToCharArray());
+                stHash = stHash.Trim(" ".ToCharArray());
             }
             catch
             {

@@ -33,6 +33,15 @@ namespace ReflectionIT.Windows.Forms
 		private bool _rotate;
 		
 		public event EventHandler TimeChanged;
+
+		public TimeBox()
+		{
+			InitializeComponent();
+			this._minTime = new Time(0, 0);
+			this._maxTime = new Time(23, 59);
+			this._hourIncrement = 1;
+			this._minuteIncrement = 1;
+		}
       
       public Time Time
       {

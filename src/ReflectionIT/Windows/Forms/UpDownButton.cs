@@ -5,6 +5,7 @@
  */
 using System.Windows.Forms;
 using System;
+using System.Drawing;
 
 namespace ReflectionIT.Windows.Forms
 {
@@ -40,6 +41,27 @@ namespace ReflectionIT.Windows.Forms
          this._timer = null;
          this._mouseDown = false;
          this.Refresh();
+      }
+
+      protected override void OnPaint(PaintEventArgs e)
+      {
+         base.OnPaint(e);
+         // A pressed button is drawn sunk: dark face, light arrow.
+         Color face = this._mouseDown ? SystemColors.ControlDark : SystemColors.Control;
+         Color arrow = this._mouseDown ? SystemColors.ControlLightLight : SystemColors.ControlText;
+         using (Brush faceBrush = new SolidBrush(face))
+         using (Brush arrowBrush = new SolidBrush(arrow))
+         using (Pen framePen = new Pen(SystemColors.WindowFrame))
+         {
+            e.Graphics.FillRectangle(faceBrush, 0, 0, this.Width, this.Height);
+            e.Graphics.DrawRectangle(framePen, 0, 0, this.Width - 1, this.Height - 1);
+            int middle = this.Width / 2;
+            int top = this.Height / 2 - 2;
+            Point[] triangle = this.Down
+               ? new Point[] { new Point(middle - 3, top), new Point(middle + 4, top), new Point(middle, top + 4) }
+               : new Point[] { new Point(middle - 3, top + 4), new Point(middle + 4, top + 4), new Point(middle, top) };
+            e.Graphics.FillPolygon(arrowBrush, triangle);
+         }
       }
 
       protected void TimerTick(object sender, EventArgs e)

@@ -1,0 +1,298 @@
+/*
+ * Stand-in for the handheld device's DLLs (coredll, cellcore, BthUtil, PocketOutlook): only the
+ * functions the project calls. Every piece of device state lives in the folder named by the
+ * environment variable CEDEVICE_DIR (the working folder when unset):
+ *   registry.txt  the registry, one key ("K<TAB>path") or value ("V<TAB>path<TAB>name<TAB>type<TAB>hex") a line
+ *   state.txt     radio, Bluetooth, SIM, wake-up, screen, sound and process state, "name=value" a line
+ *   device.log    what the device was asked to do, a line a call, for a person to read
+ *   calls.txt     call events a tester writes: "call" (new call, media mode, connected) or "hangup"
+ *   calendar.txt  appointments: start<TAB>end<TAB>busy status 0-3<TAB>all day 0/1<TAB>subject
+ * Strings come in as UTF-16, as the device passes them. Windows are looked up on the X display.
+ */
+#include <ctype.h>
+#include <pthread.h>
+#include <stdarg.h>
+#include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <strings.h>
+#include <time.h>
+#include <unistd.h>
+#include <X11/Xatom.h>
+#include <X11/Xlib.h>
+#include <X11/Xutil.h>
+
+typedef uint16_t wchar;
+static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
+
+/* ---------- common ---------- */
+
+static void path_of(char *out, size_t n, const char *file)
+{
+    const char *dir = getenv("CEDEVICE_DIR");
+    snprintf(out, n, "%s/%s", dir && *dir ? dir : ".", file);
+}
+
+static void utf8(const wchar *s, char *out, size_t n)
+{
+    size_t o = 0;
+    for (; s && *s && o + 4 < n; s++) {
+        unsigned c = *s;
+        if (c < 0x80) out[o++] = (char)c;
+        else if (c < 0x800) { out[o++] = 0xC0 | (c >> 6); out[o++] = 0x80 | (c & 0x3F); }
+        else { out[o++] = 0xE0 | (c >> 12); out[o++] = 0x80 | ((c >> 6) & 0x3F); out[o++] = 0x80 | (c & 0x3F); }
+    }
+    out[o] = 0;
+}
+
+static void log_line(const char *fmt, ...)
+{
+    char path[1024], when[32];
+    path_of(path, sizeof path, "device.log");
+    FILE *f = fopen(path, "a");
+    if (!f) return;
+    time_t t = time(NULL);
+    strftime(when, sizeof when, "%Y-%m-%d %H:%M:%S", localtime(&t));
+    fprintf(f, "%s ", when);
+    va_list ap;
+    va_start(ap, fmt);
+    vfprintf(f, fmt, ap);
+    va_end(ap);
+    fputc('\n', f);
+    fclose(f);
+}
+
+static int get_state(const char *name, char *value, size_t n)
+{
+    char path[1024], line[1200];
+    size_t len = strlen(name);
+    int found = 0;
+    path_of(path, sizeof path, "state.txt");
+    FILE *f = fopen(path, "r");
+    if (!f) return 0;
+    while (fgets(line, sizeof line, f)) {
+        line[strcspn(line, "\n")] = 0;
+        if (!strncmp(line, name, len) && line[len] == '=') {
+            snprintf(value, n, "%s", line + len + 1);
+            found = 1;
+        }
+    }
+    fclose(f);
+    return found;
+}
+
+static long get_state_int(const char *name, long fallback)
+{
+    char v[64];
+    return get_state(name, v, sizeof v) ? strtol(v, NULL, 10) : fallback;
+}
+
+static void set_state(const char *name, const char *value)
+{
+    char path[1024], tmp[1100], line[1200];
+    size_t len = strlen(name);
+    path_of(path, sizeof path, "state.txt");
+    snprintf(tmp, sizeof tmp, "%s.new", path);
+    FILE *in = fopen(path, "r"), *out = fopen(tmp, "w");
+    if (!out) { if (in) fclose(in); return; }
+    while (in && fgets(line, sizeof line, in))
+        if (strncmp(line, name, len) || line[len] != '=') fputs(line, out);
+    fprintf(out, "%s=%s\n", name, value);
+    if (in) fclose(in);
+    fclose(out);
+    rename(tmp, path);
+}
+
+static void set_state_int(const char *name, long value)
+{
+    char v[32];
+    snprintf(v, sizeof v, "%ld", value);
+    set_state(name, v);
+}
+
+static double now_ms(void)
+{
+    struct timespec ts;
+    clock_gettime(CLOCK_MONOTONIC, &ts);
+    return ts.tv_sec * 1000.0 + ts.tv_nsec / 1e6;
+}
+
+/* ---------- registry (coredll Reg*) ---------- */
+
+#define ERROR_FILE_NOT_FOUND 2
+#define ERROR_INVALID_HANDLE 6
+#define ERROR_MORE_DATA 234
+#define MAX_ENTRIES 512
+#define MAX_HANDLES 256
+
+typedef struct { char key[300]; char name[100]; uint32_t type; int len; unsigned char data[1024]; int is_value; } reg_entry;
+static reg_entry reg[MAX_ENTRIES];
+static int reg_count;
+static char handles[MAX_HANDLES][300];
+
+static void reg_load(void)
+{
+    char path[1024], line[3000];
+    reg_count = 0;
+    path_of(path, sizeof path, "registry.txt");
+    FILE *f = fopen(path, "r");
+    if (!f) return;
+    while (reg_count < MAX_ENTRIES && fgets(line, sizeof line, f)) {
+        line[strcspn(line, "\r\n")] = 0;
+        reg_entry *e = &reg[reg_count];
+        memset(e, 0, sizeof *e);
+        char *field[5] = {0};
+        int n = 0;
+        for (char *p = line; p && n < 5; n++) { field[n] = p; p = strchr(p, '\t'); if (p) *p++ = 0; }
+        if (n >= 2 && !strcmp(field[0], "K")) {
+            snprintf(e->key, sizeof e->key, "%s", field[1]);
+        } else if (n >= 4 && !strcmp(field[0], "V")) {
+            e->is_value = 1;
+            snprintf(e->key, sizeof e->key, "%s", field[1]);
+            snprintf(e->name, sizeof e->name, "%s", field[2]);
+            e->type = (uint32_t)strtoul(field[3], NULL, 10);
+            for (const char *h = n > 4 ? field[4] : ""; h[0] && h[1] && e->len < (int)sizeof e->data; h += 2) {
+                unsigned b;
+                sscanf(h, "%2x", &b);
+                e->data[e->len++] = (unsigned char)b;
+            }
+        } else continue;
+        reg_count++;
+    }
+    fclose(f);
+}
+
+static void reg_save(void)
+{
+    char path[1024], tmp[1100];
+    path_of(path, sizeof path, "registry.txt");
+    snprintf(tmp, sizeof tmp, "%s.new", path);
+    FILE *f = fopen(tmp, "w");
+    if (!f) return;
+    for (int i = 0; i < reg_count; i++) {
+        reg_entry *e = &reg[i];
+        if (!e->is_value) { fprintf(f, "K\t%s\n", e->key); continue; }
+        fprintf(f, "V\t%s\t%s\t%u\t", e->key, e->name, e->type);
+        for (int b = 0; b < e->len; b++) fprintf(f, "%02x", e->data[b]);
+        fputc('\n', f);
+    }
+    fclose(f);
+    rename(tmp, path);
+}
+
+static int reg_find(const char *key, const char *name)
+{
+    for (int i = 0; i < reg_count; i++)
+        if (!strcasecmp(reg[i].key, key) && (name ? reg[i].is_value && !strcasecmp(reg[i].name, name) : !reg[i].is_value))
+            return i;
+    return -1;
+}
+
+/* Resolves a root or open handle plus a sub key into "HKLM\Software\..." form; 0 when unknown. */
+static int reg_path(uint32_t hKey, const wchar *sub, char *out, size_t n)
+{
+    static const char *roots[] = { "HKCR", "HKCU", "HKLM", "HKU" };
+    char base[300], s[300];
+    if (hKey >= 0x80000000u && hKey <= 0x80000003u) snprintf(base, sizeof base, "%s", roots[hKey - 0x80000000u]);
+    else if (hKey >= 1 && hKey <= MAX_HANDLES && handles[hKey - 1][0]) snprintf(base, sizeof base, "%s", handles[hKey - 1]);
+    else return 0;
+    utf8(sub, s, sizeof s);
+    char *p = s;
+    while (*p == '\\') p++;
+    size_t len = strlen(p);
+    while (len && p[len - 1] == '\\') p[--len] = 0;
+    if (*p) snprintf(out, n, "%s\\%s", base, p); else snprintf(out, n, "%s", base);
+    return 1;
+}
+
+static uint32_t reg_handle(const char *key)
+{
+    for (int i = 0; i < MAX_HANDLES; i++)
+        if (!handles[i][0]) { snprintf(handles[i], sizeof handles[i], "%s", key); return (uint32_t)i + 1; }
+    return 0;
+}
+
+int RegOpenKeyEx(uint32_t hKey, const wchar *sub, uint32_t options, uint32_t sam, uint32_t *result)
+{
+    char key[300];
+    int rc = ERROR_FILE_NOT_FOUND;
+    pthread_mutex_lock(&lock);
+    reg_load();
+    if (reg_path(hKey, sub, key, sizeof key) && (strchr(key, '\\') == NULL || reg_find(key, NULL) >= 0)) {
+        *result = reg_handle(key);
+        rc = 0;
+    }
+    pthread_mutex_unlock(&lock);
+    return rc;
+}
+
+int RegCreateKeyEx(uint32_t hKey, const wchar *sub, int reserved, const wchar *cls, int options, int sam,
+                   int security, uint32_t *result, int disposition)
+{
+    char key[300];
+    pthread_mutex_lock(&lock);
+    reg_load();
+    if (!reg_path(hKey, sub, key, sizeof key)) { pthread_mutex_unlock(&lock); return ERROR_INVALID_HANDLE; }
+    if (reg_find(key, NULL) < 0 && reg_count < MAX_ENTRIES) {
+        memset(&reg[reg_count], 0, sizeof reg[0]);
+        snprintf(reg[reg_count++].key, sizeof reg[0].key, "%s", key);
+        reg_save();
+        log_line("registry: created key %s", key);
+    }
+    *result = reg_handle(key);
+    pthread_mutex_unlock(&lock);
+    return 0;
+}
+
+int RegCloseKey(uint32_t hKey)
+{
+    if (hKey < 1 || hKey > MAX_HANDLES) return ERROR_INVALID_HANDLE;
+    pthread_mutex_lock(&lock);
+    handles[hKey - 1][0] = 0;
+    pthread_mutex_unlock(&lock);
+    return 0;
+}
+
+int RegQueryValueEx(uint32_t hKey, const wchar *name, int reserved, uint32_t *type, unsigned char *data, int *cbData)
+{
+    char key[300], n[100];
+    int rc = ERROR_FILE_NOT_FOUND, i;
+    pthread_mutex_lock(&lock);
+    reg_load();
+    utf8(name, n, sizeof n);
+    if (!reg_path(hKey, NULL, key, sizeof key)) rc = ERROR_INVALID_HANDLE;
+    else if ((i = reg_find(key, n)) >= 0) {
+        int copy = reg[i].len < *cbData ? reg[i].len : *cbData;
+        if (data) memcpy(data, reg[i].data, copy);
+        if (type) *type = reg[i].type;
+        rc = reg[i].len > *cbData ? ERROR_MORE_DATA : 0;
+        *cbData = reg[i].len;
+    }
+    pthread_mutex_unlock(&lock);
+    return rc;
+}
+
+int RegSetValueEx(uint32_t hKey, const wchar *name, int reserved, uint32_t type, const unsigned char *data, int cbData)
+{
+    char key[300], n[100];
+    int i;
+    pthread_mutex_lock(&lock);
+    reg_load();
+    utf8(name, n, sizeof n);
+    if (!reg_path(hKey, NULL, key, sizeof key) || reg_find(key, NULL) < 0) { pthread_mutex_unlock(&lock); return ERROR_INVALID_HANDLE; }
+    if ((i = reg_find(key, n)) < 0) {
+        if (reg_count == MAX_ENTRIES) { pthread_mutex_unlock(&lock); return ERROR_MORE_DATA; }
+        i = reg_count++;
+        memset(&reg[i], 0, sizeof reg[i]);
+        reg[i].is_value = 1;
+        snprintf(reg[i].key, sizeof reg[i].key, "%s", key);
+        snprintf(reg[i].name, sizeof reg[i].name, "%s", n);
+    }
+    reg[i].type = type;
+    reg[i].len = cbData < (int)sizeof reg[i].data ? cbData : (int)sizeof reg[i].data;
+    memcpy(reg[i].data, data, reg[i].len);
+    reg_save();
+    pthread_mutex_unlock(&lock);
+    return 0;
+}
