@@ -296,3 +296,241 @@ int RegSetValueEx(uint32_t hKey, const wchar *name, int reserved, uint32_t type,
     pthread_mutex_unlock(&lock);
     return 0;
 }
+
+/* ---------- TAPI (coredll line*, cellcore lineGet/SetEquipmentState, lineRegister) ---------- */
+
+#define LINEERR_BADDEVICEID 0x80000002
+#define LINEERR_INVALAPPHANDLE 0x80000015
+#define LINEERR_INVALLINEHANDLE 0x8000002B
+#define LINEERR_OPERATIONFAILED 0x80000048
+#define LINE_CALLINFO 1
+#define LINE_CALLSTATE 2
+#define LINE_DEVSPECIFIC 4
+#define LINE_APPNEWCALL 23
+#define LINECALLINFOSTATE_MEDIAMODE 0x10
+#define LINECALLSTATE_CONNECTED 0x100
+#define LINECALLSTATE_DISCONNECTED 0x4000
+#define LINEDISCONNECTMODE_NORMAL 1
+#define LINE_EQUIPSTATECHANGE 0x100
+#define LINEEQUIPSTATE_FULL 5
+#define LINERADIOSUPPORT_ON 2
+#define LINEDEVCAPS_FIXED_SIZE 236
+#define MAX_APPS 16
+#define MAX_QUEUE 16
+
+typedef struct { uint32_t hDevice, dwMessageID; uintptr_t dwCallbackInstance, dwParam1, dwParam2, dwParam3; } LINEMESSAGE;
+typedef struct { int used; long equip_seen; int count; LINEMESSAGE queue[MAX_QUEUE]; } line_app;
+typedef struct { uint32_t dwTotalSize, dwNeededSize, dwUsedSize, fixed[5], dwLineNameSize, dwLineNameOffset; } LINEDEVCAPS_HEAD;
+
+static line_app apps[MAX_APPS];
+static intptr_t line_owner[MAX_APPS * 4];       /* line handle - 1 -> app handle, 0 when closed */
+static long equip_seq;                          /* radio reports so far, and when the last one is due */
+static double equip_set_at = -1e12;
+static long equip_state_reported;
+static const char *line_name = "Cellular Line";
+
+static line_app *app_of(intptr_t h) { return h >= 1 && h <= MAX_APPS && apps[h - 1].used ? &apps[h - 1] : NULL; }
+static int line_valid(intptr_t h) { return h >= 1 && h <= MAX_APPS * 4 && line_owner[h - 1]; }
+
+static void enqueue(line_app *app, uint32_t device, uint32_t id, uintptr_t p1, uintptr_t p2)
+{
+    if (app->count == MAX_QUEUE) return;
+    LINEMESSAGE m = { device, id, 0, p1, p2, 0 };
+    app->queue[app->count++] = m;
+}
+
+int lineInitializeEx(intptr_t *lphLineApp, void *hInstance, void *callback, const wchar *appName,
+                     uint32_t *lpdwNumDevs, uint32_t *lpdwAPIVersion, void *params)
+{
+    pthread_mutex_lock(&lock);
+    for (int i = 0; i < MAX_APPS; i++) {
+        if (apps[i].used) continue;
+        memset(&apps[i], 0, sizeof apps[i]);
+        apps[i].used = 1;
+        /* A radio report still to come, or just made, reaches a line app started right after the switch. */
+        apps[i].equip_seen = now_ms() - equip_set_at < 2000 ? equip_seq - 1 : equip_seq;
+        *lphLineApp = i + 1;
+        *lpdwNumDevs = 1;
+        pthread_mutex_unlock(&lock);
+        return 0;
+    }
+    pthread_mutex_unlock(&lock);
+    return (int)LINEERR_OPERATIONFAILED;
+}
+
+int lineShutdown(intptr_t hLineApp)
+{
+    pthread_mutex_lock(&lock);
+    line_app *app = app_of(hLineApp);
+    if (app) {
+        app->used = 0;
+        for (int i = 0; i < MAX_APPS * 4; i++) if (line_owner[i] == hLineApp) line_owner[i] = 0;
+    }
+    pthread_mutex_unlock(&lock);
+    return app ? 0 : (int)LINEERR_INVALAPPHANDLE;
+}
+
+int lineGetDevCaps(intptr_t hLineApp, uint32_t dwDeviceID, uint32_t dwAPIVersion, uint32_t dwExtVersion, LINEDEVCAPS_HEAD *caps)
+{
+    if (!app_of(hLineApp)) return (int)LINEERR_INVALAPPHANDLE;
+    if (dwDeviceID != 0) return (int)LINEERR_BADDEVICEID;
+    uint32_t nameSize = (uint32_t)(strlen(line_name) + 1) * 2;
+    caps->dwNeededSize = LINEDEVCAPS_FIXED_SIZE + nameSize;
+    caps->dwUsedSize = caps->dwTotalSize < caps->dwNeededSize ? caps->dwTotalSize : caps->dwNeededSize;
+    if (caps->dwTotalSize >= caps->dwNeededSize) {
+        wchar *name = (wchar *)((char *)caps + LINEDEVCAPS_FIXED_SIZE);
+        for (size_t i = 0; i <= strlen(line_name); i++) name[i] = (wchar)line_name[i];
+        caps->dwLineNameOffset = LINEDEVCAPS_FIXED_SIZE;
+        caps->dwLineNameSize = nameSize;
+    }
+    return 0;
+}
+
+int lineOpen(intptr_t hLineApp, uint32_t dwDeviceID, intptr_t *lphLine, uint32_t dwAPIVersion, uint32_t dwExtVersion,
+             void *callbackInstance, uint32_t dwPrivileges, uint32_t dwMediaModes, void *callParams)
+{
+    int rc = (int)LINEERR_OPERATIONFAILED;
+    pthread_mutex_lock(&lock);
+    if (!app_of(hLineApp)) rc = (int)LINEERR_INVALAPPHANDLE;
+    else if (dwDeviceID != 0) rc = (int)LINEERR_BADDEVICEID;
+    else
+        for (int i = 0; i < MAX_APPS * 4; i++)
+            if (!line_owner[i]) { line_owner[i] = hLineApp; *lphLine = i + 1; rc = 0; break; }
+    pthread_mutex_unlock(&lock);
+    return rc;
+}
+
+int lineClose(intptr_t hLine)
+{
+    pthread_mutex_lock(&lock);
+    int ok = line_valid(hLine);
+    if (ok) line_owner[hLine - 1] = 0;
+    pthread_mutex_unlock(&lock);
+    return ok ? 0 : (int)LINEERR_INVALLINEHANDLE;
+}
+
+/* Takes the first line of calls.txt: "call" gives a new call, its media mode and connected; "hangup" disconnected. */
+static void take_call_event(line_app *app)
+{
+    char path[1024], first[64] = "", rest[8192] = "";
+    path_of(path, sizeof path, "calls.txt");
+    FILE *f = fopen(path, "r");
+    if (!f) return;
+    if (fgets(first, sizeof first, f)) {
+        size_t n = fread(rest, 1, sizeof rest - 1, f);
+        rest[n] = 0;
+    }
+    fclose(f);
+    first[strcspn(first, "\r\n")] = 0;
+    if (!*first) return;
+    f = fopen(path, "w");
+    if (f) { fputs(rest, f); fclose(f); }
+    if (!strcmp(first, "call")) {
+        enqueue(app, 1, LINE_APPNEWCALL, 0, 1);
+        enqueue(app, 1, LINE_CALLINFO, LINECALLINFOSTATE_MEDIAMODE, 0);
+        enqueue(app, 1, LINE_CALLSTATE, LINECALLSTATE_CONNECTED, 0);
+    } else if (!strcmp(first, "hangup")) {
+        enqueue(app, 1, LINE_CALLSTATE, LINECALLSTATE_DISCONNECTED, LINEDISCONNECTMODE_NORMAL);
+    }
+    log_line("tapi: call event '%s' delivered", first);
+}
+
+int lineGetMessage(intptr_t hLineApp, LINEMESSAGE *msg, uint32_t dwTimeout)
+{
+    double until = now_ms() + (dwTimeout == 0xFFFFFFFFu ? 1e12 : dwTimeout);
+    for (;;) {
+        pthread_mutex_lock(&lock);
+        line_app *app = app_of(hLineApp);
+        if (!app) { pthread_mutex_unlock(&lock); return (int)LINEERR_INVALAPPHANDLE; }
+        if (app->equip_seen < equip_seq && now_ms() - equip_set_at >= 300) {
+            app->equip_seen = equip_seq;
+            enqueue(app, 0, LINE_DEVSPECIFIC, LINE_EQUIPSTATECHANGE, (uintptr_t)equip_state_reported);
+        }
+        if (!app->count) take_call_event(app);
+        if (app->count) {
+            *msg = app->queue[0];
+            memmove(app->queue, app->queue + 1, --app->count * sizeof app->queue[0]);
+            pthread_mutex_unlock(&lock);
+            return 0;
+        }
+        pthread_mutex_unlock(&lock);
+        if (now_ms() >= until) return (int)LINEERR_OPERATIONFAILED;
+        usleep(20000);
+    }
+}
+
+int lineGetEquipmentState(intptr_t hLine, uint32_t *lpdwEquipmentState, uint32_t *lpdwRadioSupport)
+{
+    if (!line_valid(hLine)) return (int)LINEERR_INVALLINEHANDLE;
+    pthread_mutex_lock(&lock);
+    *lpdwEquipmentState = (uint32_t)get_state_int("equipstate", LINEEQUIPSTATE_FULL);
+    *lpdwRadioSupport = LINERADIOSUPPORT_ON;
+    pthread_mutex_unlock(&lock);
+    return 0;
+}
+
+int lineSetEquipmentState(intptr_t hLine, uint32_t dwEquipmentState)
+{
+    if (!line_valid(hLine)) return (int)LINEERR_INVALLINEHANDLE;
+    pthread_mutex_lock(&lock);
+    set_state_int("equipstate", dwEquipmentState);
+    log_line("radio: equipment state set to %u (%s)", dwEquipmentState,
+             dwEquipmentState == LINEEQUIPSTATE_FULL ? "on" : dwEquipmentState == 1 ? "off" : "other");
+    /* The radio reports the change a moment later. */
+    equip_seq++;
+    equip_set_at = now_ms();
+    equip_state_reported = dwEquipmentState;
+    pthread_mutex_unlock(&lock);
+    return 0;
+}
+
+int lineRegister(intptr_t hLine, uint32_t dwRegisterMode, const wchar *lpszOperator, uint32_t dwOperatorFormat)
+{
+    if (!line_valid(hLine)) return (int)LINEERR_INVALLINEHANDLE;
+    pthread_mutex_lock(&lock);
+    set_state_int("registermode", dwRegisterMode);
+    log_line("radio: network registration, mode %u", dwRegisterMode);
+    pthread_mutex_unlock(&lock);
+    return 0;
+}
+
+/* ---------- SIM (cellcore Sim*) and Bluetooth (BthUtil) ---------- */
+
+intptr_t SimInitialize(intptr_t dwFlags, void *callback, intptr_t dwParam, intptr_t *lphSim)
+{
+    *lphSim = 1;
+    return 0;
+}
+
+intptr_t SimUnlockPhone(intptr_t hSim, const wchar *password, const wchar *newPin)
+{
+    char pin[64];
+    utf8(password, pin, sizeof pin);
+    pthread_mutex_lock(&lock);
+    set_state("simpin", pin);
+    log_line("sim: unlocked with PIN %s", pin);
+    pthread_mutex_unlock(&lock);
+    return 0;
+}
+
+intptr_t SimDeinitialize(intptr_t hSim)
+{
+    return 0;
+}
+
+int BthSetMode(uint32_t mode)
+{
+    pthread_mutex_lock(&lock);
+    set_state_int("bluetooth", mode);
+    log_line("bluetooth: mode %u (%s)", mode, mode == 0 ? "off" : mode == 1 ? "connectable" : "discoverable");
+    pthread_mutex_unlock(&lock);
+    return 0;
+}
+
+int BthGetMode(uint32_t *mode)
+{
+    pthread_mutex_lock(&lock);
+    *mode = (uint32_t)get_state_int("bluetooth", 0);
+    pthread_mutex_unlock(&lock);
+    return 0;
+}

@@ -1,0 +1,31 @@
+/*
+ * GPRS mean throughput classes, where classes 1 to 18 map to values 2 to 19 after UNKNOWN and
+ * SUBSCRIBED, and BESTEFFORT follows them.
+ */
+namespace EvveRix.Tapi
+{
+	public enum MEANTHRUCLASS
+	{
+		CLASS_UNKNOWN		= 0x00000000,
+		CLASS_SUBSCRIBED	= 0x00000001,
+		CLASS_1				= 0x00000002,
+		CLASS_2				= 0x00000003,
+		CLASS_3				= 0x00000004,
+		CLASS_4				= 0x00000005,
+		CLASS_5				= 0x00000006,
+		CLASS_6				= 0x00000007,
+		CLASS_7				= 0x00000008,
+		CLASS_8				= 0x00000009,
+		CLASS_9				= 0x0000000A,
+		CLASS_10			= 0x0000000B,
+		CLASS_11			= 0x0000000C,
+		CLASS_12			= 0x0000000D,
+		CLASS_13			= 0x0000000E,
+		CLASS_14			= 0x0000000F,
+		CLASS_15			= 0x00000010,
+		CLASS_16			= 0x00000011,
+		CLASS_17			= 0x00000012,
+		CLASS_18			= 0x00000013,
+		BESTEFFORT			= 0x00000014
+	}
+}
