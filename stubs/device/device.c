@@ -534,3 +534,174 @@ int BthGetMode(uint32_t *mode)
     pthread_mutex_unlock(&lock);
     return 0;
 }
+
+/* ---------- calendar (PocketOutlook.dll) ---------- */
+
+#define S_OK 0
+#define E_INVALIDARG ((int)0x80070057)
+#define E_POINTER ((int)0x80004003)
+#define DISP_E_BADINDEX ((int)0x8002000B)
+#define MAX_APPTS 256
+
+typedef struct { double start, end; int busy, allday; } appt;
+typedef struct { int kind; int count; appt items[]; } pom_object;   /* kind: 1 application, 2 folder, 3 items, 4 appointment */
+
+static pom_object *pom_new(int kind, int count)
+{
+    pom_object *o = calloc(1, sizeof(pom_object) + (count ? count : 1) * sizeof(appt));
+    o->kind = kind;
+    o->count = count;
+    return o;
+}
+
+static pom_object *pom_check(void *p, int kind) { return p && ((pom_object *)p)->kind == kind ? p : NULL; }
+
+/* "M/D/YYYY H:MM:SS" with an optional AM or PM, as DateTime.ToString() writes it, to an OLE automation date. */
+static int oa_date(const char *s, double *out)
+{
+    int mo, d, y, h, mi, se = 0;
+    char ampm[3] = "";
+    if (sscanf(s, "%d/%d/%d %d:%d:%d %2s", &mo, &d, &y, &h, &mi, &se, ampm) < 5) return 0;
+    if (!strcasecmp(ampm, "PM") && h < 12) h += 12;
+    if (!strcasecmp(ampm, "AM") && h == 12) h = 0;
+    long yy = mo <= 2 ? y - 1 : y, era = (yy >= 0 ? yy : yy - 399) / 400, yoe = yy - era * 400;
+    long doy = (153 * (mo + (mo > 2 ? -3 : 9)) + 2) / 5 + d - 1, doe = yoe * 365 + yoe / 4 - yoe / 100 + doy;
+    long days = era * 146097 + doe - 719468;            /* days since 1970-01-01 */
+    *out = days + 25569 + (h * 3600 + mi * 60 + se) / 86400.0;
+    return 1;
+}
+
+int PocketOutlook_IsFailure(int hr) { return hr < 0; }
+
+uint32_t PocketOutlook_ReleaseCOMPtr(void *p)
+{
+    if (p) free(p);
+    return 0;
+}
+
+void BSTR_SysFreeString(void *p) { free(p); }
+
+int Application_Create(void **app)
+{
+    *app = pom_new(1, 0);
+    return S_OK;
+}
+
+int Application_Logon(void *app) { return pom_check(app, 1) ? S_OK : E_POINTER; }
+int Application_Logoff(void *app) { return pom_check(app, 1) ? S_OK : E_POINTER; }
+
+int Application_GetDefaultFolder(void *app, int folder, void **out)
+{
+    if (!pom_check(app, 1)) return E_POINTER;
+    if (folder != 9) return E_INVALIDARG;                /* 9: the calendar */
+    *out = pom_new(2, 0);
+    return S_OK;
+}
+
+int Folder_GetItems(void *folder, void **out)
+{
+    char path[1024], line[1024];
+    if (!pom_check(folder, 2)) return E_POINTER;
+    pom_object *items = pom_new(3, MAX_APPTS);
+    items->count = 0;
+    path_of(path, sizeof path, "calendar.txt");
+    FILE *f = fopen(path, "r");
+    while (f && items->count < MAX_APPTS && fgets(line, sizeof line, f)) {
+        char *start = strtok(line, "\t"), *end = strtok(NULL, "\t"), *busy = strtok(NULL, "\t"), *allday = strtok(NULL, "\t\n");
+        appt *a = &items->items[items->count];
+        if (start && end && busy && allday && oa_date(start, &a->start) && oa_date(end, &a->end)) {
+            a->busy = atoi(busy);
+            a->allday = atoi(allday);
+            items->count++;
+        }
+    }
+    if (f) fclose(f);
+    *out = items;
+    return S_OK;
+}
+
+int Items_GetCount(void *items, int *count)
+{
+    pom_object *o = pom_check(items, 3);
+    if (!o) return E_POINTER;
+    *count = o->count;
+    return S_OK;
+}
+
+/* Evaluates the filters the programs build: [Start] or [End] >= "date", [AllDayEvent] = true/false, [BusyStatus] = n or ... */
+int Items_Restrict(void *items, const wchar *restriction, void **out)
+{
+    char filter[2048], date[64] = "";
+    pom_object *o = pom_check(items, 3);
+    if (!o) return E_POINTER;
+    utf8(restriction, filter, sizeof filter);
+    int by_end = strstr(filter, "[End] >=") != NULL;
+    if (!by_end && !strstr(filter, "[Start] >=")) return E_INVALIDARG;
+    char *q = strchr(filter, '"');
+    double from;
+    if (!q || sscanf(q + 1, "%63[^\"]", date) != 1 || !oa_date(date, &from)) return E_INVALIDARG;
+    int allday = strstr(filter, "[AllDayEvent] = false") ? 0 : strstr(filter, "[AllDayEvent] = true") ? 1 : -1;
+    int busy_mask = 0;
+    for (char *b = strstr(filter, "[BusyStatus] = "); b; b = strstr(b + 1, "[BusyStatus] = "))
+        busy_mask |= 1 << atoi(b + 15);
+    pom_object *r = pom_new(3, o->count);
+    r->count = 0;
+    for (int i = 0; i < o->count; i++) {
+        appt *a = &o->items[i];
+        if ((by_end ? a->end : a->start) >= from - 1e-9 && (allday < 0 || a->allday == allday) && (!busy_mask || busy_mask & (1 << a->busy)))
+            r->items[r->count++] = *a;
+    }
+    *out = r;
+    return S_OK;
+}
+
+static int sort_by_end, sort_descending;
+static int appt_compare(const void *x, const void *y)
+{
+    double a = sort_by_end ? ((const appt *)x)->end : ((const appt *)x)->start;
+    double b = sort_by_end ? ((const appt *)y)->end : ((const appt *)y)->start;
+    int order = (a > b) - (a < b);
+    return sort_descending ? -order : order;
+}
+
+int Items_Sort(void *items, const wchar *property, int descending)
+{
+    char name[64];
+    pom_object *o = pom_check(items, 3);
+    if (!o) return E_POINTER;
+    utf8(property, name, sizeof name);
+    if (strcmp(name, "[Start]") && strcmp(name, "[End]")) return E_INVALIDARG;
+    pthread_mutex_lock(&lock);
+    sort_by_end = !strcmp(name, "[End]");
+    sort_descending = descending;
+    qsort(o->items, o->count, sizeof(appt), appt_compare);
+    pthread_mutex_unlock(&lock);
+    return S_OK;
+}
+
+int Items_Item(void *items, int index, void **out)
+{
+    pom_object *o = pom_check(items, 3);
+    if (!o) return E_POINTER;
+    if (index < 1 || index > o->count) return DISP_E_BADINDEX;
+    pom_object *item = pom_new(4, 1);
+    item->items[0] = o->items[index - 1];
+    *out = item;
+    return S_OK;
+}
+
+int Appointment_GetStart(void *item, double *start)
+{
+    pom_object *o = pom_check(item, 4);
+    if (!o) return E_POINTER;
+    *start = o->items[0].start;
+    return S_OK;
+}
+
+int Appointment_GetEnd(void *item, double *end)
+{
+    pom_object *o = pom_check(item, 4);
+    if (!o) return E_POINTER;
+    *end = o->items[0].end;
+    return S_OK;
+}
