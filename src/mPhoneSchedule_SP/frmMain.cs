@@ -17,9 +17,11 @@ using System.IO;
 using System.Globalization;
 using System.Runtime.InteropServices;
 using EvveRix.Tapi;
+using EvveRix.Tapi.Win32;
 using EvveRix.Registry;
 using EvveRix.Registration;
 using EvveRix.Sound;
+using mPhoneSchedule;
 #endregion
 
 namespace mPhoneSchedule_SP
@@ -1093,6 +1095,7 @@ namespace mPhoneSchedule_SP
 				myTapi = null;
 			}
 			CeRunAppAtTimeCancel(stAppPath, null);
+			boExit = true;
 			Application.Exit();
 		}
 		
@@ -2788,6 +2791,11 @@ namespace mPhoneSchedule_SP
 		/// </summary>
 		private void frmMain_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			// Application.Exit raises Closing too: the program's own exit goes through.
+			if (boExit == true)
+			{
+				return;
+			}
 			e.Cancel = true;
 			UInt32 KeyH;
 			KeyH = myRegistry.OpenKey("HKLM", stAppKey);
@@ -2823,6 +2831,7 @@ namespace mPhoneSchedule_SP
 						}
 					}
 					CeRunAppAtTimeCancel(stAppPath, null);
+					boExit = true;
 					Application.Exit();
 				}
 			}

@@ -38,6 +38,7 @@ namespace mPhoneSchedule_SP
       //
       InitializeComponent();
       myRegistry = new EvveRix.Registry.Registry();
+      myRegistration = new EvveRix.Registration.Registration();
     }
 
     /// <summary>

@@ -315,11 +315,11 @@ int RegSetValueEx(uint32_t hKey, const wchar *name, int reserved, uint32_t type,
 #define LINEEQUIPSTATE_FULL 5
 #define LINERADIOSUPPORT_ON 2
 #define LINEDEVCAPS_FIXED_SIZE 236
-#define MAX_APPS 16
+#define MAX_APPS 64
 #define MAX_QUEUE 16
 
 typedef struct { uint32_t hDevice, dwMessageID; uintptr_t dwCallbackInstance, dwParam1, dwParam2, dwParam3; } LINEMESSAGE;
-typedef struct { int used; long equip_seen; int count; LINEMESSAGE queue[MAX_QUEUE]; } line_app;
+typedef struct { int used; long equip_seen; int count; LINEMESSAGE queue[MAX_QUEUE]; char dir[1024]; } line_app;
 typedef struct { uint32_t dwTotalSize, dwNeededSize, dwUsedSize, fixed[5], dwLineNameSize, dwLineNameOffset; } LINEDEVCAPS_HEAD;
 
 static line_app apps[MAX_APPS];
@@ -327,6 +327,7 @@ static intptr_t line_owner[MAX_APPS * 4];       /* line handle - 1 -> app handle
 static long equip_seq;                          /* radio reports so far, and when the last one is due */
 static double equip_set_at = -1e12;
 static long equip_state_reported;
+static char equip_dir[1024];                    /* the device folder of the last switch */
 static const char *line_name = "Cellular Line";
 
 static line_app *app_of(intptr_t h) { return h >= 1 && h <= MAX_APPS && apps[h - 1].used ? &apps[h - 1] : NULL; }
@@ -347,8 +348,9 @@ int lineInitializeEx(intptr_t *lphLineApp, void *hInstance, void *callback, cons
         if (apps[i].used) continue;
         memset(&apps[i], 0, sizeof apps[i]);
         apps[i].used = 1;
+        path_of(apps[i].dir, sizeof apps[i].dir, "");
         /* A radio report still to come, or just made, reaches a line app started right after the switch. */
-        apps[i].equip_seen = now_ms() - equip_set_at < 2000 ? equip_seq - 1 : equip_seq;
+        apps[i].equip_seen = now_ms() - equip_set_at < 2000 && !strcmp(apps[i].dir, equip_dir) ? equip_seq - 1 : equip_seq;
         *lphLineApp = i + 1;
         *lpdwNumDevs = 1;
         pthread_mutex_unlock(&lock);
@@ -442,11 +444,15 @@ int lineGetMessage(intptr_t hLineApp, LINEMESSAGE *msg, uint32_t dwTimeout)
         pthread_mutex_lock(&lock);
         line_app *app = app_of(hLineApp);
         if (!app) { pthread_mutex_unlock(&lock); return (int)LINEERR_INVALAPPHANDLE; }
-        if (app->equip_seen < equip_seq && now_ms() - equip_set_at >= 300) {
+        char dir[1024];
+        path_of(dir, sizeof dir, "");
+        /* A line app hears only the device of the folder it was started in. */
+        if (strcmp(dir, app->dir)) app->count = 0;
+        else if (app->equip_seen < equip_seq && now_ms() - equip_set_at >= 300 && !strcmp(dir, equip_dir)) {
             app->equip_seen = equip_seq;
             enqueue(app, 0, LINE_DEVSPECIFIC, LINE_EQUIPSTATECHANGE, (uintptr_t)equip_state_reported);
         }
-        if (!app->count) take_call_event(app);
+        if (!app->count && !strcmp(dir, app->dir)) take_call_event(app);
         if (app->count) {
             *msg = app->queue[0];
             memmove(app->queue, app->queue + 1, --app->count * sizeof app->queue[0]);
@@ -472,6 +478,7 @@ int lineGetEquipmentState(intptr_t hLine, uint32_t *lpdwEquipmentState, uint32_t
 int lineSetEquipmentState(intptr_t hLine, uint32_t dwEquipmentState)
 {
     if (!line_valid(hLine)) return (int)LINEERR_INVALLINEHANDLE;
+    usleep(500000);                     /* switching the radio takes the device a moment */
     pthread_mutex_lock(&lock);
     set_state_int("equipstate", dwEquipmentState);
     log_line("radio: equipment state set to %u (%s)", dwEquipmentState,
@@ -480,6 +487,7 @@ int lineSetEquipmentState(intptr_t hLine, uint32_t dwEquipmentState)
     equip_seq++;
     equip_set_at = now_ms();
     equip_state_reported = dwEquipmentState;
+    path_of(equip_dir, sizeof equip_dir, "");
     pthread_mutex_unlock(&lock);
     return 0;
 }
@@ -704,4 +712,180 @@ int Appointment_GetEnd(void *item, double *end)
     if (!o) return E_POINTER;
     *end = o->items[0].end;
     return S_OK;
+}
+
+/* ---------- windows on the X display (coredll FindWindow, ShowWindow, SetForegroundWindow) ---------- */
+
+static Window find_titled(Display *d, Window w, const char *title)
+{
+    char *name = NULL;
+    Window root, parent, *children = NULL, found = 0;
+    unsigned int n = 0;
+    if (XFetchName(d, w, &name) && name) {
+        int match = !strcmp(name, title);
+        XFree(name);
+        if (match) return w;
+    }
+    if (XQueryTree(d, w, &root, &parent, &children, &n)) {
+        for (unsigned int i = 0; i < n && !found; i++) found = find_titled(d, children[i], title);
+        if (children) XFree(children);
+    }
+    return found;
+}
+
+intptr_t FindWindow(const wchar *lpClassName, const wchar *lpWindowName)
+{
+    char title[512];
+    Display *d = XOpenDisplay(NULL);
+    if (!d || !lpWindowName) { if (d) XCloseDisplay(d); return 0; }
+    utf8(lpWindowName, title, sizeof title);
+    Window w = find_titled(d, DefaultRootWindow(d), title);
+    XCloseDisplay(d);
+    return (intptr_t)w;
+}
+
+static void net_active_window(Display *d, Window w)
+{
+    XEvent e;
+    memset(&e, 0, sizeof e);
+    e.xclient.type = ClientMessage;
+    e.xclient.window = w;
+    e.xclient.message_type = XInternAtom(d, "_NET_ACTIVE_WINDOW", False);
+    e.xclient.format = 32;
+    e.xclient.data.l[0] = 2;
+    XSendEvent(d, DefaultRootWindow(d), False, SubstructureRedirectMask | SubstructureNotifyMask, &e);
+}
+
+int ShowWindow(intptr_t hwnd, int nCmdShow)
+{
+    Display *d = XOpenDisplay(NULL);
+    if (!d || !hwnd) { if (d) XCloseDisplay(d); return 0; }
+    if (nCmdShow == 6 || nCmdShow == 2 || nCmdShow == 7)        /* SW_MINIMIZE, SW_SHOWMINIMIZED, SW_SHOWMINNOACTIVE */
+        XIconifyWindow(d, (Window)hwnd, DefaultScreen(d));
+    else if (nCmdShow == 0)                                      /* SW_HIDE */
+        XUnmapWindow(d, (Window)hwnd);
+    else
+        XMapRaised(d, (Window)hwnd);
+    XFlush(d);
+    XCloseDisplay(d);
+    log_line("window: ShowWindow(%ld, %d)", (long)hwnd, nCmdShow);
+    return 1;
+}
+
+int SetForegroundWindow(intptr_t hwnd)
+{
+    Display *d = XOpenDisplay(NULL);
+    if (!d || !hwnd) { if (d) XCloseDisplay(d); return 0; }
+    XMapRaised(d, (Window)hwnd);
+    net_active_window(d, (Window)hwnd);
+    XFlush(d);
+    XCloseDisplay(d);
+    log_line("window: SetForegroundWindow(%ld)", (long)hwnd);
+    return 1;
+}
+
+/* ---------- wake-ups, sounds, screen power, processes, special folders (coredll) ---------- */
+
+typedef struct { uint16_t wYear, wMonth, wDayOfWeek, wDay, wHour, wMinute, wSecond, wMilliseconds; } SYSTEMTIME;
+
+/* One pending launch per application; a null time cancels it. */
+int CeRunAppAtTime(const wchar *appName, const SYSTEMTIME *when)
+{
+    char app[1024], value[1200];
+    utf8(appName, app, sizeof app);
+    pthread_mutex_lock(&lock);
+    if (when) snprintf(value, sizeof value, "%04u-%02u-%02u %02u:%02u %s", when->wYear, when->wMonth, when->wDay, when->wHour, when->wMinute, app);
+    else value[0] = 0;
+    char old[1200] = "";
+    get_state("wakeup", old, sizeof old);
+    if (strcmp(old, value)) {
+        set_state("wakeup", value);
+        if (when) log_line("wake-up: %s", value); else log_line("wake-up: cancelled for %s", app);
+    }
+    pthread_mutex_unlock(&lock);
+    return 1;
+}
+
+/* A file path as the programs build it ("file:/dir\name.wav"), as a path here. */
+static void local_path(const wchar *s, char *out, size_t n)
+{
+    char raw[1024], *p = raw;
+    utf8(s, raw, sizeof raw);
+    if (!strncmp(p, "file:", 5)) p += 5;
+    size_t o = 0;
+    for (; *p && o + 1 < n; p++) {
+        char c = *p == '\\' ? '/' : *p;
+        if (c == '/' && o && out[o - 1] == '/') continue;
+        out[o++] = c;
+    }
+    out[o] = 0;
+}
+
+int PlaySound(const wchar *sound, void *hmod, int flags)
+{
+    char path[1024];
+    if (!sound) return 0;
+    local_path(sound, path, sizeof path);
+    int exists = access(path, R_OK) == 0;
+    pthread_mutex_lock(&lock);
+    set_state("sound", path);
+    log_line("sound: %s %s", exists ? "played" : "missing", path);
+    pthread_mutex_unlock(&lock);
+    return exists;
+}
+
+intptr_t GetDC(intptr_t hwnd) { return 1; }
+int ReleaseDC(intptr_t hwnd, intptr_t hdc) { return 1; }
+
+#define QUERYESCSUPPORT 8
+#define SETPOWERMANAGEMENT 0x1803
+
+/* Screen power: QUERYESCSUPPORT says SETPOWERMANAGEMENT is there; that takes {size, 1, power state}. */
+intptr_t ExtEscape(intptr_t hdc, int escape, int cbInput, const int *input, int cbOutput, void *output)
+{
+    if (escape == QUERYESCSUPPORT) return input && (*input == QUERYESCSUPPORT || *input == SETPOWERMANAGEMENT);
+    if (escape != SETPOWERMANAGEMENT || !input || cbInput < 12) return 0;
+    pthread_mutex_lock(&lock);
+    set_state("screen", input[2] == 1 ? "on" : "off");
+    log_line("screen: power state %d (%s)", input[2], input[2] == 1 ? "on" : "off");
+    pthread_mutex_unlock(&lock);
+    return 1;
+}
+
+typedef struct { intptr_t hProcess, hThread; uint32_t dwProcessId, dwThreadId; } PROCESS_INFORMATION;
+
+int CreateProcess(const wchar *image, const wchar *cmdLine, void *pa, void *ta, int inherit, int flags, void *env,
+                  void *dir, void *si, PROCESS_INFORMATION *pi)
+{
+    char exe[1024], args[1024];
+    utf8(image, exe, sizeof exe);
+    utf8(cmdLine, args, sizeof args);
+    pthread_mutex_lock(&lock);
+    long id = get_state_int("lastprocess", 100) + 1;
+    set_state_int("lastprocess", id);
+    char value[2100];
+    snprintf(value, sizeof value, "%s %s", exe, args);
+    set_state("process", value);
+    log_line("process %ld started: %s", id, value);
+    pthread_mutex_unlock(&lock);
+    if (pi) { pi->hProcess = id; pi->hThread = id + 1; pi->dwProcessId = (uint32_t)id; pi->dwThreadId = (uint32_t)id + 1; }
+    return 1;
+}
+
+int GetLastError(void) { return 0; }
+int WaitForSingleObject(intptr_t handle, int wait) { return 0; }
+
+#define CSIDL_STARTUP 7
+
+/* The device's folders lie under the stand-in folder ("<dir>/Windows/StartUp"); lpszPath holds MAX_PATH. */
+int SHGetSpecialFolderPath(int hwnd, wchar *lpszPath, uint32_t nFolder, int fCreate)
+{
+    char folder[1024];
+    const char *dir = getenv("CEDEVICE_DIR");
+    if (nFolder != CSIDL_STARTUP) return 0;
+    snprintf(folder, sizeof folder, "%s/Windows/StartUp", dir && *dir ? dir : ".");
+    size_t i = 0;
+    for (; folder[i] && i < 259; i++) lpszPath[i] = (wchar)(unsigned char)folder[i];
+    lpszPath[i] = 0;
+    return 1;
 }
