@@ -21,14 +21,14 @@ namespace Tests
             form = (TForm)Activator.CreateInstance(typeof(TForm), new object[] { args });
             started.Add(form);
             form.Show();
-            Assert.True(WaitFor(() => form.IsDisposed || (Field<Control>(form, "lblRegistered").Visible && !Field<bool>(form, "boThreadRunning"))));
+            Assert.True(WaitFor(() => form.IsDisposed || ((Field<bool>(form, "boLicensed") || !Field<Timer>(form, "Timer").Enabled) && !Field<bool>(form, "boThreadRunning"))));
             return form;
         }
 
         protected void Click(string menuItemOrButton)
         {
             object control = Field<object>(form, menuItemOrButton);
-            if (control is MenuItem) ((MenuItem)control).PerformClick(); else ((Button)control).PerformClick();
+            if (control is MenuItem) ((MenuItem)control).PerformClick(); else Call(control, "OnClick", EventArgs.Empty);
         }
 
         protected string Text(string label)

@@ -688,7 +688,7 @@ namespace mPhoneSchedule {
 
         private void myEnableMinimize() {
 			try {
-                StringBuilder strStartupPath = new StringBuilder();
+                StringBuilder strStartupPath = new StringBuilder(260);
 				SHGetSpecialFolderPath(0, strStartupPath, CSIDL_STARTUP, 0);
 				string strTarget = strStartupPath.ToString() + @"\mPhoneSchedule.lnk";
 
@@ -710,7 +710,7 @@ namespace mPhoneSchedule {
 
         private void myDisableMinimize() {
 			try {
-                StringBuilder strStartupPath = new StringBuilder();
+                StringBuilder strStartupPath = new StringBuilder(260);
 				SHGetSpecialFolderPath(0, strStartupPath, CSIDL_STARTUP, 0);
 				string strTarget = strStartupPath.ToString() + @"\mPhoneSchedule.lnk";
 
@@ -729,6 +729,314 @@ namespace mPhoneSchedule {
 			catch {
 			}
 		}
+
+        private void frmMain_Load(object sender, EventArgs e) {
+            boThreadRunning = false;
+            swLogFile = boLogging ? new StreamWriter(Path.Combine(Path.GetTempPath(), "mPhoneSchedule.log"), true) : StreamWriter.Null;
+            swLogFile.AutoFlush = true;
+            myLoadRegistry();
+            myDisplayPhoneStatus();
+            if (inNoMinimize == 1) {
+                myDisableMinimize();
+            }
+            else {
+                myEnableMinimize();
+            }
+            if (boMinimise) {
+                myMinimizer(null, null);
+            }
+            if (!boThreadRunning && boLicensed) {
+                if (boPhoneOn) {
+                    myPhoneOffUntilCancel();
+                    myPhoneOnThread();
+                    boPhoneOn = false;
+                }
+                else if (boPhoneOff) {
+                    myPhoneOffUntilCancel();
+                    myPhoneOffThread();
+                    boPhoneOff = false;
+                }
+            }
+            stAppPath = Assembly.GetExecutingAssembly().GetName().CodeBase.ToString();
+            mySetWakeUp();
+        }
+
+        /// <summary>
+        /// On every activation: the Disable* values grey their menu items (or tabs), then the
+        /// registration or, failing that, the 15-day trial decides whether the program is licensed.
+        /// </summary>
+        private void frmMain_Activated(object sender, EventArgs e) {
+            if (boThreadRunning) {
+                return;
+            }
+            boThreadRunning = true;
+            boLicensed = false;
+            string stTrialStart = "";
+            uint regKey = myRegistry.OpenKey("HKCR", stRegKey);
+            if (regKey != 0) {
+                stTrialStart = myRegistry.ReadString(regKey, "Default");
+            }
+            else {
+                myRegistry.CreateKey("HKCR", stRegKey);
+            }
+            myRegistry.CloseKey(regKey);
+
+            regKey = myRegistry.OpenKey("HKLM", stAppKey);
+            if (regKey != 0) {
+                inDisableAbout = myRegistry.ReadDWord(regKey, "DisableAbout");
+                mnuHelpAbout.Enabled = inDisableAbout != 1;
+                inDisableRegistration = myRegistry.ReadDWord(regKey, "DisableRegistration");
+                mnuToolsRegistration.Enabled = inDisableRegistration != 1;
+                inDisableExit = myRegistry.ReadDWord(regKey, "DisableExit");
+                mnuToolsExit.Enabled = inDisableExit != 1;
+                inDisableDefaultSettings = myRegistry.ReadDWord(regKey, "DisableDefaultSettings");
+                mnuToolsDefault.Enabled = inDisableDefaultSettings != 1;
+                inDisableSchedule = myRegistry.ReadDWord(regKey, "DisableSchedule");
+                mnuToolsPhoneSchedule.Enabled = inDisableSchedule != 1;
+                tabSchedule.Enabled = inDisableSchedule != 1;
+                inDisablePhone = myRegistry.ReadDWord(regKey, "DisablePhone");
+                mnuToolsPhone.Enabled = inDisablePhone != 1;
+                inDisableBluetooth = myRegistry.ReadDWord(regKey, "DisableBluetooth");
+                mnuToolsBluetooth.Enabled = inDisableBluetooth != 1;
+                inDisableMeetings = myRegistry.ReadDWord(regKey, "DisableMeetings");
+                tabMeetings.Enabled = inDisableMeetings != 1;
+                inDisableOptions = myRegistry.ReadDWord(regKey, "DisableOptions");
+                tabOptions.Enabled = inDisableOptions != 1;
+                stRegistration = myRegistry.ReadString(regKey, "Registration");
+                myRegistry.CloseKey(regKey);
+            }
+
+            if (!String.IsNullOrEmpty(stRegistration)) {
+                string stDecoded = myRegistration.UnHash(stRegistration);
+                if (String.Compare(myApp, 0, stDecoded, 0, myApp.Length, true, System.Globalization.CultureInfo.InvariantCulture) == 0) {
+                    lblRegistered.Text = "This software is Registered";
+                    lblRegistered.Visible = false;
+                    lblDays.Visible = false;
+                    boLicensed = true;
+                    myDisplayPhoneStatus();
+                    Timer.Enabled = true;
+                }
+                else {
+                    lblRegistered.Text = "This software is Unregistered";
+                }
+            }
+
+            if (!boLicensed) {
+                lblRegistered.Visible = true;
+                lblDays.Visible = true;
+                try {
+                    if (stTrialStart != "") {
+                        DateTime trialStart = Convert.ToDateTime(myRegistration.UnHash(stTrialStart));
+                        TimeSpan difference = Convert.ToDateTime(DateTime.Today.ToShortDateString()).Subtract(trialStart);
+                        if (difference.Days > 15) {
+                            lblDays.Text = "Trial time remaining: 0 days";
+                            myDisableControls();
+                            Timer.Enabled = false;
+                        }
+                        else {
+                            lblDays.Text = "Trial time remaining: " + Convert.ToString(15 - difference.Days) + " days";
+                            boLicensed = true;
+                            myDisplayPhoneStatus();
+                            Timer.Enabled = true;
+                        }
+                    }
+                    else {
+                        // First start: the trial begins today.
+                        stTrialStart = myRegistration.Hash(DateTime.Today.ToShortDateString());
+                        boLicensed = true;
+                        myDisplayPhoneStatus();
+                        regKey = myRegistry.OpenKey("HKCR", stRegKey);
+                        if (regKey != 0) {
+                            myRegistry.WriteString(regKey, "Default", "REG_SZ", stTrialStart);
+                            myRegistry.CloseKey(regKey);
+                        }
+                    }
+                }
+                catch {
+                    lblDays.Text = "Trial time remaining: 0 days";
+                    myDisableControls();
+                    boLicensed = false;
+                }
+            }
+            frmMain_Resize(null, null);
+            boThreadRunning = false;
+        }
+
+        /// <summary>
+        /// Shows the radio's state as TAPI reads it.
+        /// </summary>
+        private void myDisplayPhoneStatus() {
+            myInitialiseTAPI();
+            if (myLine != null && boLicensed) {
+                LINEEQUIPSTATE equipState;
+                LINERADIOSUPPORT radioSupport;
+                NativeTapi.lineGetEquipmentState(myLine.hLine, out equipState, out radioSupport);
+                if (equipState == LINEEQUIPSTATE.FULL) {
+                    myControlsPhoneOn(null, null);
+                }
+                else {
+                    myControlsPhoneOff(null, null);
+                }
+            }
+        }
+
+        private void myControlsPhoneOn(object sender, EventArgs e) {
+            if (boLicensed) {
+                boPhoneIsOn = true;
+                lblPhoneStatus.Text = "Phone On";
+                myControlsPhone(true);
+            }
+        }
+
+        private void myControlsPhoneOff(object sender, EventArgs e) {
+            if (boLicensed) {
+                boPhoneIsOn = false;
+                lblPhoneStatus.Text = "Phone Off";
+                myControlsPhone(false);
+            }
+        }
+
+        /// <summary>
+        /// What can be done with the phone on (true) or off: the switches, the menu and the picture.
+        /// </summary>
+        private void myControlsPhone(bool boOn) {
+            mnuToolsPhoneOn.Enabled = !boOn;
+            btnPhoneOn.Enabled = !boOn;
+            mnuToolsPhoneOff.Enabled = boOn;
+            btnPhoneOff.Enabled = boOn;
+            mnuToolsPhoneOffOn.Enabled = boOn;
+            mnuToolsPhoneOffFor.Enabled = boOn;
+            mnuToolsExit.Enabled = inDisableExit != 1;
+            pictureBox1.Visible = !boOn;
+            pictureBox2.Visible = boOn;
+        }
+
+        /// <summary>
+        /// Greys every switch while one is under way, or when the trial has ended.
+        /// </summary>
+        private void myDisableControls() {
+            mnuToolsPhoneOn.Enabled = false;
+            mnuToolsPhoneOff.Enabled = false;
+            mnuToolsPhoneOffOn.Enabled = false;
+            mnuToolsPhoneOffFor.Enabled = false;
+            btnPhoneOn.Enabled = false;
+            btnPhoneOff.Enabled = false;
+            btnPhoneOffUntil.Enabled = false;
+            mnuToolsBluetoothOn.Enabled = false;
+            mnuToolsBluetoothOff.Enabled = false;
+            mnuToolsBluetoothDiscoverable.Enabled = false;
+            btnBluetoothOn.Enabled = false;
+            btnBluetoothOff.Enabled = false;
+            btnDiscoverable.Enabled = false;
+        }
+
+        private void myMinimizer(object sender, EventArgs e) {
+            ShowWindow(FindWindow(null, myAppName), SW_MINIMIZE);
+            daLastMin = DateTime.Now;
+        }
+
+        /// <summary>
+        /// Shows Bluetooth's mode, and offers the switches to the other modes.
+        /// </summary>
+        private void myDisplayBluetoothStatus() {
+            RadioMode currentRadioMode = RadioMode.PowerOff;
+            try {
+                BthGetMode(ref currentRadioMode);
+                if (boLicensed) {
+                    if (currentRadioMode == RadioMode.Connectable) {
+                        lblBluetooth.Text = "Bluetooth: On (Connectable)";
+                    }
+                    else if (currentRadioMode == RadioMode.Discoverable) {
+                        lblBluetooth.Text = "Bluetooth: On (Discoverable)";
+                    }
+                    else {
+                        lblBluetooth.Text = "Bluetooth: Off";
+                    }
+                    mnuToolsBluetoothOn.Enabled = currentRadioMode != RadioMode.Connectable;
+                    btnBluetoothOn.Enabled = currentRadioMode != RadioMode.Connectable;
+                    mnuToolsBluetoothOff.Enabled = currentRadioMode != RadioMode.PowerOff;
+                    btnBluetoothOff.Enabled = currentRadioMode != RadioMode.PowerOff;
+                    mnuToolsBluetoothDiscoverable.Enabled = currentRadioMode != RadioMode.Discoverable;
+                    btnDiscoverable.Enabled = currentRadioMode != RadioMode.Discoverable;
+                }
+            }
+            catch {
+                mnuToolsBluetoothOn.Enabled = true;
+                mnuToolsBluetoothOff.Enabled = true;
+                mnuToolsBluetoothDiscoverable.Enabled = true;
+            }
+        }
+
+        /// <summary>
+        /// Registers the next switch with CeRunAppAtTime and shows it: the end of a 'phone off'
+        /// period first, else today's next on or off time, else tomorrow's first.
+        /// </summary>
+        private void mySetWakeUp() {
+            ReflectionIT.Windows.Forms.TimeBox[] tbxOn = { tbxSunOn, tbxMonOn, tbxTueOn, tbxWedOn, tbxThuOn, tbxFriOn, tbxSatOn };
+            ReflectionIT.Windows.Forms.TimeBox[] tbxOff = { tbxSunOff, tbxMonOff, tbxTueOff, tbxWedOff, tbxThuOff, tbxFriOff, tbxSatOff };
+            int inToday = (int)DateTime.Now.DayOfWeek;
+            int inTomorrow = (inToday + 1) % 7;
+            int inTimeOn = tbxOn[inToday].Time.TotalMinutes();
+            int inTimeOff = tbxOff[inToday].Time.TotalMinutes();
+            int inNextTimeOn = tbxOn[inTomorrow].Time.TotalMinutes();
+            int inNextTimeOff = tbxOff[inTomorrow].Time.TotalMinutes();
+            int inCurrentTime = DateTime.Now.Hour * 60 + DateTime.Now.Minute;
+
+            int inPhoneOff = 0;
+            string stUntilTime = "";
+            uint regKey = myRegistry.OpenKey("HKLM", stAppKey);
+            if (regKey != 0) {
+                inPhoneOff = myRegistry.ReadDWord(regKey, "PhoneOff");
+                stUntilTime = myRegistry.ReadString(regKey, "PhoneOffUntil");
+                myRegistry.CloseKey(regKey);
+            }
+
+            DateTime dtNext = DateTime.MinValue;
+            string stWakeTime = "";
+            string stWakeReason = "Reason: Scheduled";
+            if (inPhoneOff == 1 && stUntilTime.Length == 5) {
+                dtNext = DateTime.Today.AddMinutes(Convert.ToInt16(stUntilTime.Substring(0, 2)) * 60 + Convert.ToInt16(stUntilTime.Substring(3, 2)));
+                stWakeTime = "Schedule: On at ";
+                stWakeReason = "Reason: Phone temporarily turned off";
+            }
+            else if (inCurrentTime >= inTimeOn && inCurrentTime >= inTimeOff && inNextTimeOn < inNextTimeOff) {
+                dtNext = DateTime.Today.AddDays(1).AddMinutes(inNextTimeOn);
+                stWakeTime = "Schedule: On tomorrow at ";
+            }
+            else if (inCurrentTime >= inTimeOn && inCurrentTime >= inTimeOff && inNextTimeOn > inNextTimeOff) {
+                dtNext = DateTime.Today.AddDays(1).AddMinutes(inNextTimeOff);
+                stWakeTime = "Schedule: Off tomorrow at ";
+            }
+            else if (inCurrentTime >= inTimeOn && inCurrentTime < inTimeOff) {
+                dtNext = DateTime.Today.AddMinutes(inTimeOff);
+                stWakeTime = "Schedule: Off at ";
+            }
+            else if (inCurrentTime < inTimeOn && (inCurrentTime >= inTimeOff || inTimeOn < inTimeOff)) {
+                dtNext = DateTime.Today.AddMinutes(inTimeOn);
+                stWakeTime = "Schedule: On at ";
+            }
+            else if (inCurrentTime < inTimeOn && inCurrentTime < inTimeOff && inTimeOn > inTimeOff) {
+                dtNext = DateTime.Today.AddMinutes(inTimeOff);
+                stWakeTime = "Schedule: Off at ";
+            }
+
+            SystemTime stWake = new SystemTime();
+            if (dtNext != DateTime.MinValue) {
+                stWake.wYear = (ushort)dtNext.Year;
+                stWake.wMonth = (ushort)dtNext.Month;
+                stWake.wDayOfWeek = (ushort)dtNext.DayOfWeek;
+                stWake.wDay = (ushort)dtNext.Day;
+                stWake.wHour = (ushort)dtNext.Hour;
+                stWake.wMinute = (ushort)dtNext.Minute;
+                stWakeTime += dtNext.ToShortTimeString();
+            }
+            else {
+                stWakeReason = "";
+            }
+            CeRunAppAtTime(stAppPath, ref stWake);
+            lblSchedule.Text = stWakeTime;
+            lblReason.Text = stWakeReason;
+        }
 
         #region ======= Schedule Events Handlers =======
 

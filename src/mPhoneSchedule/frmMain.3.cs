@@ -7,10 +7,8 @@ using System.Media;
 
 using Microsoft.WindowsCE.Forms;
 using PocketOutlook;
-using PocketOutlook.MessageInterception;
 
 using ReflectionIT;
-using ReflectionIT.Mobile.Phone.LineInfo;
 
 
 namespace mPhoneSchedule
@@ -1023,6 +1021,11 @@ namespace mPhoneSchedule
 
         private void frmMain_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            // Application.Exit raises Closing too: the program's own exit goes through.
+            if (boExit)
+            {
+                return;
+            }
             e.Cancel = true;
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
@@ -1060,6 +1063,7 @@ namespace mPhoneSchedule
                     CeRunAppAtTimeCancel(stAppPath, null);
                     myNotifyIcon.Remove();
                     swLogFile.Close();
+                    boExit = true;
                     System.Windows.Forms.Application.Exit();
                 }
             }

@@ -12,9 +12,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Microsoft.WindowsCE.Forms;
-using EvveRix.GSM;
 using EvveRix.Tapi;
-using EvveRix.Utilities;
 
 // Registry for storing configuration options
 using EvveRix.Registry;
@@ -406,11 +404,88 @@ namespace mPhoneSchedule
 		}
 
 
+		/// <summary>
+		/// Starts a process with default attributes; true when it started.
+		/// </summary>
+		public static bool CreateProcess(string ExeName, string CmdLine, ProcessInfo pi)
+		{
+			if (pi == null)
+				pi = new ProcessInfo();
+			byte[] si = new byte[128];
+			return (CreateProcess(ExeName, CmdLine, IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, si, pi) != 0);
+		}
+
+		private void mnuToolsExit_Click(object sender, System.EventArgs e)
+		{
+			if (myLine != null) {
+				try {
+					myLine.Dispose();
+					myLine = null;
+				}
+				catch {
+				}
+			}
+			if (myTapi != null) {
+				myTapi.Shutdown();
+				myTapi = null;
+			}
+			CeRunAppAtTimeCancel(stAppPath, null);
+			myNotifyIcon.Remove();
+			swLogFile.Close();
+			boExit = true;
+			System.Windows.Forms.Application.Exit();
+		}
+
+		private void mnuToolsRegistration_Click(object sender, System.EventArgs e)
+		{
+			Form frmRegistrationForm = new frmRegistration();
+			frmRegistrationForm.Show();
+		}
+
+		private void mnuHelpAbout_Click(object sender, System.EventArgs e)
+		{
+			Form frmAboutForm = new frmAbout();
+			frmAboutForm.Show();
+		}
+
+		private void myNotifyIcon_Click(object sender, System.EventArgs e)
+		{
+			Visible = true;
+			SetForegroundWindow(FindWindow(null, myAppName));
+		}
+
+		/// <summary>
+		/// With 'For' chosen, the until time follows from now plus the hours and minutes.
+		/// </summary>
+		private void myUpdatePhoneOffUntil()
+		{
+			if (radFor.Checked) {
+				int inMins = (int)numForHours.Value * 60 + (int)numForMins.Value;
+				tbxUntil.Time = new ReflectionIT.Time((DateTime.Now.Hour * 60 + DateTime.Now.Minute + inMins) % (24 * 60));
+				btnPhoneOffUntil.Text = "Off Until " + tbxUntil.Time.ToString();
+				btnPhoneOffUntil.Enabled = inMins > 0 && boPhoneIsOn;
+			}
+		}
+
+		/// <summary>
+		/// With 'Until' chosen, the hours and minutes follow from now to the until time.
+		/// </summary>
+		private void myUpdatePhoneOffFor()
+		{
+			if (radUntil.Checked) {
+				int inMins = tbxUntil.Time.TotalMinutes() - (DateTime.Now.Hour * 60 + DateTime.Now.Minute);
+				numForHours.Value = Math.Max(inMins, 0) / 60;
+				numForMins.Value = Math.Max(inMins, 0) % 60;
+				btnPhoneOffUntil.Text = "Off Until " + tbxUntil.Time.ToString();
+				btnPhoneOffUntil.Enabled = inMins > 0 && boPhoneIsOn;
+			}
+		}
+
 		private void chkFree_CheckStateChanged(object sender, System.EventArgs e)
 		{
 			uint hKey = myRegistry.OpenKey("HKLM", stAppKey);
 			if (hKey != 0) {
-				if (chkScreenOff.Checked) {	
+				if (chkFree.Checked) {	
 					inFree = 1;
 					string stWrite = Convert.ToString(Convert.ToChar(1));
 					myRegistry.WriteString( hKey, "Free", "REG_DWORD", stWrite );

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Runtime.InteropServices;
 using Microsoft.WindowsCE.Forms;
 using System.Drawing;
-using wireless_ce_wrapper;
 using System.Windows.Forms;
 
 namespace mPhoneSchedule {
@@ -434,6 +433,19 @@ namespace mPhoneSchedule {
 		
 
 		/// <summary>
+		/// One instance: a running one is brought forward instead.
+		/// </summary>
+		static void Main(string[] stArgArray) {
+			IntPtr hwnd = FindWindow(null, myAppName);
+			if (hwnd == IntPtr.Zero) {
+				Application.Run(new frmMain(stArgArray));
+			}
+			else {
+				SetForegroundWindow(hwnd);
+			}
+		}
+
+		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
 		protected override void Dispose( bool disposing ) {
@@ -454,6 +466,135 @@ namespace mPhoneSchedule {
 
 		private EvveRix.Tapi.Tapi myTapi = null;
 		private EvveRix.Tapi.Line myLine = null;
+
+		/// <summary>
+		/// Line messages, on the TAPI thread: calls blank the screen while connected, a scheduled
+		/// off waits for the call's end, and the radio's reports update the controls and sound.
+		/// </summary>
+		void tapi_LineMessage(EvveRix.Tapi.LINEMESSAGE msg) {
+			string stMsg = msg.ToString();
+			swLogFile.WriteLine(DateTime.Now.ToString() + " " + stMsg);
+			if (stMsg == "LINE_APPNEWCALL") {
+				boMediaMode = false;
+				boPhoneIsConnected = false;
+			}
+			if (stMsg == "LINE_CALLINFO:MEDIAMODE") {
+				boMediaMode = true;
+			}
+			if (stMsg == "LINE_CALLSTATE:CONNECTED") {
+				uint regKey = myRegistry.OpenKey("HKLM", stAppKey);
+				if (regKey != 0) {
+					if (myRegistry.ReadDWord(regKey, "DoNotScreenOff") == 0 && boMediaMode) {
+						boPhoneIsConnected = true;
+						this.Invoke(new EventHandler(myScreenOff));
+					}
+					myRegistry.CloseKey(regKey);
+				}
+				myInitialiseTAPI();
+			}
+			if (stMsg.StartsWith("LINE_CALLSTATE:DISCONNECTED")) {
+				uint regKey = myRegistry.OpenKey("HKLM", stAppKey);
+				if (regKey != 0) {
+					if (myRegistry.ReadDWord(regKey, "DoNotScreenOff") == 0 && boMediaMode) {
+						boPhoneIsConnected = false;
+						this.Invoke(new EventHandler(myScreenOn));
+					}
+					myRegistry.CloseKey(regKey);
+				}
+				myInitialiseTAPI();
+				if (boTurnPhoneOff) {
+					this.Invoke(new ThreadStart(myPhoneOffThread));
+				}
+			}
+			if (stMsg == "devspec:LINE_EQUIPSTATECHANGE:FULL") {
+				this.Invoke(new EventHandler(myControlsPhoneOn));
+				mySound("phoneon.wav");
+			}
+			else if (stMsg == "devspec:LINE_EQUIPSTATECHANGE:MINIMUM") {
+				this.Invoke(new EventHandler(myControlsPhoneOff));
+				mySound("phoneoff.wav");
+			}
+		}
+
+		/// <summary>
+		/// Starts TAPI anew and opens the line named "Cellular Line".
+		/// </summary>
+		private void myInitialiseTAPI() {
+			if (myTapi != null) {
+				try {
+					myTapi.Shutdown();
+				}
+				catch {
+				}
+			}
+			myTapi = new EvveRix.Tapi.Tapi();
+			try {
+				myTapi.Initialize();
+				myTapi.LineMessage += new EvveRix.Tapi.Tapi.MessageHandler(tapi_LineMessage);
+			}
+			catch {
+			}
+			if (myLine != null) {
+				try {
+					myLine.Dispose();
+				}
+				catch {
+				}
+			}
+			myLine = null;
+			for (int i = 0; i < myTapi.NumDevices && myLine == null; i++) {
+				try {
+					EvveRix.Tapi.LINEDEVCAPS lineDevCaps;
+					myTapi.GetDevCaps(i, out lineDevCaps);
+					if (lineDevCaps.LineName == "Cellular Line") {
+						myLine = myTapi.CreateLine(i, EvveRix.Tapi.LINEMEDIAMODE.INTERACTIVEVOICE | EvveRix.Tapi.LINEMEDIAMODE.DATAMODEM,
+							EvveRix.Tapi.LINECALLPRIVILEGE.MONITOR | EvveRix.Tapi.LINECALLPRIVILEGE.OWNER);
+					}
+				}
+				catch {
+				}
+			}
+		}
+
+		/// <summary>
+		/// Sends the display's power state through the power-management escape, when the display
+		/// has it.
+		/// </summary>
+		private void myScreenPower(VIDEO_POWER_STATE powerState) {
+			try {
+				IntPtr hDC = GetDC(IntPtr.Zero);
+				int escape = QUERYESCSUPPORT;
+				if (ExtEscape(hDC, QUERYESCSUPPORT, Marshal.SizeOf(typeof(int)), ref escape, 0, IntPtr.Zero) != IntPtr.Zero) {
+					int[] settings = new int[] { 3 * Marshal.SizeOf(typeof(int)), 1, (int)powerState };
+					ExtEscape(hDC, SETPOWERMANAGEMENT, settings[0], settings, 0, IntPtr.Zero);
+				}
+				ReleaseDC(IntPtr.Zero, hDC);
+			}
+			catch {
+			}
+		}
+
+		private void myScreenOn(object sender, EventArgs e) {
+			myScreenPower(VIDEO_POWER_STATE.VideoPowerOn);
+		}
+
+		private void myScreenOff(object sender, EventArgs e) {
+			myScreenPower(VIDEO_POWER_STATE.VideoPowerOff);
+		}
+
+		/// <summary>
+		/// Plays one of the program's .wav files, unless audio notifications are disabled.
+		/// </summary>
+		private void mySound(string stWave) {
+			uint regKey = myRegistry.OpenKey("HKLM", stAppKey);
+			if (regKey != 0) {
+				if (myRegistry.ReadDWord(regKey, "DisableAudio") == 0) {
+					string stPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\" + stWave;
+					WCE_PlaySound(stPath, IntPtr.Zero, 0x00020001); // SND_FILENAME | SND_ASYNC
+				}
+				myRegistry.CloseKey(regKey);
+			}
+		}
         #endregion TAPI-based cellular APIs
 
         #endregion Cellular API functions

@@ -10,6 +10,7 @@
  * Strings come in as UTF-16, as the device passes them. Windows are looked up on the X display.
  */
 #include <ctype.h>
+#include <math.h>
 #include <pthread.h>
 #include <stdarg.h>
 #include <stdint.h>
@@ -656,7 +657,8 @@ int Items_Restrict(void *items, const wchar *restriction, void **out)
     r->count = 0;
     for (int i = 0; i < o->count; i++) {
         appt *a = &o->items[i];
-        if ((by_end ? a->end : a->start) >= from - 1e-9 && (allday < 0 || a->allday == allday) && (!busy_mask || busy_mask & (1 << a->busy)))
+        /* Dates compare to the minute, seconds aside. */
+        if (floor((by_end ? a->end : a->start) * 1440 + 1e-6) >= floor(from * 1440 + 1e-6) && (allday < 0 || a->allday == allday) && (!busy_mask || busy_mask & (1 << a->busy)))
             r->items[r->count++] = *a;
     }
     *out = r;
