@@ -72,8 +72,13 @@ namespace Tests
 
         protected T OpenForm<T>() where T : Form
         {
+            return (T)OpenForm(typeof(T).FullName);
+        }
+
+        protected Form OpenForm(string typeName)
+        {
             foreach (Form open in Application.OpenForms)
-                if (open is T && open.Visible) return (T)open;
+                if (open.GetType().FullName == typeName && open.Visible) return open;
             return null;
         }
 

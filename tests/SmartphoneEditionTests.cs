@@ -180,7 +180,7 @@ namespace Tests
         {
             Start();
             Click("mnuToolsRegistration");
-            mPhoneSchedule.frmRegistration registration = OpenForm<mPhoneSchedule.frmRegistration>();
+            Form registration = OpenForm("mPhoneSchedule.frmRegistration");
             foreach (string box in new[] { "txtReg1", "txtReg2", "txtReg3", "txtReg4", "txtReg5" })
                 Field<TextBox>(registration, box).Text = "ABCD";
             string message = AnswerMessageBox(() => Field<Button>(registration, "btnRegister").PerformClick(), DialogResult.OK);

@@ -310,13 +310,14 @@ namespace mPhoneSchedule
                     myOlApplication.Logon(); 
                     ItemCollection olCalendarItems = myOlApplication.GetDefaultFolder(9).Items.Restrict(stFindItemFilter);
 
+                    bool boApptStartsNow = false;
+                    Appointment olAppt = null;
                     if (olCalendarItems.Count > 0)
                     {
                         olCalendarItems.Sort(("[Start]"), false);
 
-                        Appointment olAppt = (Appointment)(object)olCalendarItems.Item(1);
+                        olAppt = (Appointment)(object)olCalendarItems.Item(1);
                         DateTime dtApptStart = olAppt.Start;
-                        bool boApptStartsNow = false;
 
                         if (dtApptStart.Year == DateTime.Now.Year)
                             if (dtApptStart.Month == DateTime.Now.Month)
@@ -340,6 +341,7 @@ namespace mPhoneSchedule
                                             }
                                         }
 
+                    }
                         if (!boApptStartsNow && !boPhoneIsOn)
                         {
                             stFindItemFilter = "[End] >= \"" + DateTime.Now.ToString() + "\" and [AllDayEvent] = false and (";
@@ -404,8 +406,6 @@ namespace mPhoneSchedule
                             }
                         }
                         olAppt = null;
-                        
-                    }
                     myOlApplication.Logoff(); 
                     olCalendarItems = null;
 

@@ -27,6 +27,7 @@ namespace mPhoneSchedule
 		/// mnuHelpIndex_Click; the field order follows the Win32 PROCESS_INFORMATION structure, so
 		/// it must not be reordered.
 		/// </summary>
+		[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
 		public class ProcessInfo {
 			public IntPtr hProcess;
 			public IntPtr hThread;
