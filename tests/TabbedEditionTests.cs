@@ -136,6 +136,25 @@ namespace Tests
         }
 
         [Fact]
+        public void WithTodaysTimesPassedTheWakeUpIsTomorrowsFirstSwitch()
+        {
+            if (DateTime.Now.Hour == 0 && DateTime.Now.Minute < 2) System.Threading.Thread.Sleep(120000);
+            string tomorrow = DateTime.Now.AddDays(1).DayOfWeek.ToString().Substring(0, 3);
+            Start();
+            Check("chkUseMonForAllDays", false);
+            Control<TimeBox>("tbx" + Today + "On").Time = new Time(0, 0);
+            Control<TimeBox>("tbx" + Today + "Off").Time = new Time(0, 1);
+            Control<TimeBox>("tbx" + tomorrow + "On").Time = new Time(7, 30);
+            Control<TimeBox>("tbx" + tomorrow + "Off").Time = new Time(22, 30);
+            Assert.Equal("Schedule: On tomorrow at " + new DateTime(2000, 1, 1, 7, 30, 0).ToShortTimeString(), Text("lblSchedule"));
+            Assert.StartsWith(DateTime.Now.AddDays(1).ToString("yyyy-MM-dd") + " 07:30", State("wakeup"));
+            // Overnight tomorrow: its off comes first.
+            Control<TimeBox>("tbx" + tomorrow + "On").Time = new Time(22, 0);
+            Control<TimeBox>("tbx" + tomorrow + "Off").Time = new Time(6, 0);
+            Assert.Equal("Schedule: Off tomorrow at " + new DateTime(2000, 1, 1, 6, 0, 0).ToShortTimeString(), Text("lblSchedule"));
+        }
+
+        [Fact]
         public void BluetoothSwitchesAndTheBluetoothScheduleFollowTheRadioInItsMode()
         {
             Start();

@@ -73,13 +73,13 @@ namespace mPhoneSchedule_SP
       // Docking Labels On and Off
       //
       this.lblOn.Font = new System.Drawing.Font("Nina", 10F, System.Drawing.FontStyle.Regular);
-      this.lblOn.Location = new System.Drawing.Point(44, 26);
-      this.lblOn.Size = new System.Drawing.Size(60, 16);
+      this.lblOn.Location = new System.Drawing.Point(42, 24);
+      this.lblOn.Size = new System.Drawing.Size(68, 18);
       this.lblOn.Text = "On:";
       this.panel1.Controls.Add(this.lblOn);
       this.lblOff.Font = new System.Drawing.Font("Nina", 10F, System.Drawing.FontStyle.Regular);
-      this.lblOff.Location = new System.Drawing.Point(106, 26);
-      this.lblOff.Size = new System.Drawing.Size(60, 16);
+      this.lblOff.Location = new System.Drawing.Point(112, 24);
+      this.lblOff.Size = new System.Drawing.Size(68, 18);
       this.lblOff.Text = "Off:";
       this.panel1.Controls.Add(this.lblOff);
       //
@@ -89,34 +89,34 @@ namespace mPhoneSchedule_SP
       {
         this.chkDays[i] = new System.Windows.Forms.CheckBox();
         this.chkDays[i].Font = new System.Drawing.Font("Nina", 9.75F, System.Drawing.FontStyle.Regular);
-        this.chkDays[i].Location = new System.Drawing.Point(4, 44 + i * 26);
+        this.chkDays[i].Location = new System.Drawing.Point(2, 44 + i * 26);
         this.chkDays[i].Size = new System.Drawing.Size(40, 20);
         this.chkDays[i].Text = stDays[i];
         this.chkDays[i].GotFocus += new System.EventHandler(this.myControlXGotFocus);
         this.tbxOn[i] = new TimeBox();
-        this.tbxOn[i].Location = new System.Drawing.Point(44, 44 + i * 26);
-        this.tbxOn[i].Size = new System.Drawing.Size(60, 20);
+        this.tbxOn[i].Location = new System.Drawing.Point(42, 44 + i * 26);
+        this.tbxOn[i].Size = new System.Drawing.Size(68, 20);
         this.tbxOn[i].MinuteIncrement = 5;
         this.tbxOn[i].GotFocus += new System.EventHandler(this.myControlXGotFocus);
         this.tbxOff[i] = new TimeBox();
-        this.tbxOff[i].Location = new System.Drawing.Point(106, 44 + i * 26);
-        this.tbxOff[i].Size = new System.Drawing.Size(60, 20);
+        this.tbxOff[i].Location = new System.Drawing.Point(112, 44 + i * 26);
+        this.tbxOff[i].Size = new System.Drawing.Size(68, 20);
         this.tbxOff[i].MinuteIncrement = 5;
         this.tbxOff[i].GotFocus += new System.EventHandler(this.myControlXGotFocus);
         this.panel1.Controls.Add(this.chkDays[i]);
         this.panel1.Controls.Add(this.tbxOn[i]);
         this.panel1.Controls.Add(this.tbxOff[i]);
       }
-      this.panel1.Size = new System.Drawing.Size(168, 226);
+      this.panel1.Size = new System.Drawing.Size(182, 226);
       //
       // VScrollBar vScrollBar1
       //
       this.vScrollBar1.LargeChange = 182;
-      this.vScrollBar1.Location = new System.Drawing.Point(168, 0);
+      this.vScrollBar1.Location = new System.Drawing.Point(182, 0);
       this.vScrollBar1.Maximum = 182;
       this.vScrollBar1.Size = new System.Drawing.Size(6, 182);
       this.vScrollBar1.ValueChanged += new System.EventHandler(this.vScrollBar1_ValueChanged);
-      this.ClientSize = new System.Drawing.Size(176, 225);
+      this.ClientSize = new System.Drawing.Size(190, 225);
       this.Controls.Add(this.vScrollBar1);
       this.Controls.Add(this.panel1);
       this.Menu = this.mainMenu1;
