@@ -2785,9 +2785,9 @@ namespace mPhoneSchedule_SP
 			}
 		}
 		/// <summary>
-		/// Closing is always cancelled; the app exits only when AllowClose is 1 and no switch is
-		/// running, after releasing TAPI and cancelling the wake-up. Otherwise closing leaves it
-		/// running with its timer active.
+		/// Closing is cancelled unless the program itself is exiting; the app exits only when
+		/// AllowClose is 1 and no switch is running, after releasing TAPI and cancelling the
+		/// wake-up. Otherwise closing leaves it running with its timer active.
 		/// </summary>
 		private void frmMain_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
