@@ -588,8 +588,6 @@ uint32_t PocketOutlook_ReleaseCOMPtr(void *p)
     return 0;
 }
 
-void BSTR_SysFreeString(void *p) { free(p); }
-
 int Application_Create(void **app)
 {
     *app = pom_new(1, 0);
@@ -873,9 +871,6 @@ int CreateProcess(const wchar *image, const wchar *cmdLine, void *pa, void *ta, 
     if (pi) { pi->hProcess = id; pi->hThread = id + 1; pi->dwProcessId = (uint32_t)id; pi->dwThreadId = (uint32_t)id + 1; }
     return 1;
 }
-
-int GetLastError(void) { return 0; }
-int WaitForSingleObject(intptr_t handle, int wait) { return 0; }
 
 #define CSIDL_STARTUP 7
 
