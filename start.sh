@@ -6,7 +6,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 edition="$1"; shift
 dotnet build "src/$edition/$edition.csproj" -nologo -v q -clp:ErrorsOnly >/dev/null
-export CEDEVICE_DIR="${CEDEVICE_DIR:-$PWD/.device}" MONO_IOMAP=all
+export CEDEVICE_DIR="${CEDEVICE_DIR:-$PWD/.device}" MONO_IOMAP=all FONTCONFIG_FILE="$PWD/stubs/device/fonts.conf"
 exe="$PWD/src/$edition/bin/Debug/$edition.exe"
 if [ ! -f "$CEDEVICE_DIR/registry.txt" ]; then
   mkdir -p "$CEDEVICE_DIR/Windows/StartUp"

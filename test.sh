@@ -4,7 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build tests/Tests.csproj -nologo -v q -clp:ErrorsOnly
-export MONO_IOMAP=all LANG=C
+export MONO_IOMAP=all LANG=C FONTCONFIG_FILE="$PWD/stubs/device/fonts.conf"
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 xvfb-run -a -s "-screen 0 800x600x24" bash -c '
   matchbox-window-manager -use_titlebar no >/dev/null 2>&1 &

@@ -742,21 +742,6 @@ namespace mPhoneSchedule {
             else {
                 myEnableMinimize();
             }
-            if (boMinimise) {
-                myMinimizer(null, null);
-            }
-            if (!boThreadRunning && boLicensed) {
-                if (boPhoneOn) {
-                    myPhoneOffUntilCancel();
-                    myPhoneOnThread();
-                    boPhoneOn = false;
-                }
-                else if (boPhoneOff) {
-                    myPhoneOffUntilCancel();
-                    myPhoneOffThread();
-                    boPhoneOff = false;
-                }
-            }
             stAppPath = Assembly.GetExecutingAssembly().GetName().CodeBase.ToString();
             mySetWakeUp();
         }
@@ -764,6 +749,8 @@ namespace mPhoneSchedule {
         /// <summary>
         /// On every activation: the Disable* values grey their menu items (or tabs), then the
         /// registration or, failing that, the 15-day trial decides whether the program is licensed.
+        /// Then the start argument m minimises the window once, and n or f switches the phone once
+        /// licensed.
         /// </summary>
         private void frmMain_Activated(object sender, EventArgs e) {
             if (boThreadRunning) {
@@ -805,6 +792,11 @@ namespace mPhoneSchedule {
                 stRegistration = myRegistry.ReadString(regKey, "Registration");
                 myRegistry.CloseKey(regKey);
             }
+            if (inBluetoothSchedule != 1) {
+                mnuToolsBluetoothOn.Enabled = true;
+                mnuToolsBluetoothOff.Enabled = true;
+                mnuToolsBluetoothDiscoverable.Enabled = true;
+            }
 
             if (!String.IsNullOrEmpty(stRegistration)) {
                 string stDecoded = myRegistration.UnHash(stRegistration);
@@ -843,6 +835,7 @@ namespace mPhoneSchedule {
                     else {
                         // First start: the trial begins today.
                         stTrialStart = myRegistration.Hash(DateTime.Today.ToShortDateString());
+                        lblDays.Text = "Trial time remaining: 15 days";
                         boLicensed = true;
                         myDisplayPhoneStatus();
                         regKey = myRegistry.OpenKey("HKCR", stRegKey);
@@ -860,6 +853,22 @@ namespace mPhoneSchedule {
             }
             frmMain_Resize(null, null);
             boThreadRunning = false;
+            if (boMinimise) {
+                myMinimizer(null, null);
+                boMinimise = false;
+            }
+            if (!boThreadRunning && boLicensed) {
+                if (boPhoneOn) {
+                    myPhoneOffUntilCancel();
+                    myPhoneOnThread();
+                    boPhoneOn = false;
+                }
+                else if (boPhoneOff) {
+                    myPhoneOffUntilCancel();
+                    myPhoneOffThread();
+                    boPhoneOff = false;
+                }
+            }
         }
 
         /// <summary>

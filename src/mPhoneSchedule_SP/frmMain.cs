@@ -232,7 +232,7 @@ namespace mPhoneSchedule_SP
 		private System.Windows.Forms.MenuItem mnuPhoneOffOn;
 		#endregion
 		/// <summary>
-		/// Set by the "m" start argument; frmMain_Load then minimises the window.
+		/// Set by the "m" start argument; frmMain_Activated then minimises the window once.
 		/// </summary>
 		private bool boMinimise = false;
 		/// <summary>
@@ -242,8 +242,8 @@ namespace mPhoneSchedule_SP
 		private bool boExit = false;
 		private string stAppPath;
 		/// <summary>
-		/// Set by "n" and "f"; frmMain_Load performs the switch once when licensed and idle, then
-		/// clears the flag.
+		/// Set by "n" and "f"; frmMain_Activated performs the switch once when licensed and idle,
+		/// then clears the flag.
 		/// </summary>
 		private bool boPhoneOn = false;
 		private bool boPhoneOff = false;
@@ -655,7 +655,7 @@ namespace mPhoneSchedule_SP
 		/// <summary>
 		/// Scans the start arguments for the single-letter flags m, n, f and x; other arguments are
 		/// ignored and repeats are harmless. Example: arguments {"m", "f"} minimise the window on
-		/// load and switch the phone off.
+		/// the first activation and switch the phone off.
 		/// </summary>
 		public frmMain(string[] stArgArray)
 		{
@@ -828,35 +828,6 @@ namespace mPhoneSchedule_SP
 			{
 				myEnableMinimize();
 			}
-			if (boMinimise == true)
-			{
-				try
-				{
-					IntPtr hwnd = FindWindow(null, myAppName);
-					ShowWindow(hwnd, SW_MINIMIZE);
-				}
-				catch
-				{
-					;
-				}
-			}
-			// Start-argument switches run only when licensed and idle; the off-until state is
-			// cleared first so an old timed off does not switch the phone back on.
-			if (!boThreadRunning & boLicensed == true)
-			{
-				if (boPhoneOn == true)
-				{
-					myPhoneOffUntilCancel();
-					myPhoneOnThread();
-					boPhoneOn = false;
-				}
-				else if (boPhoneOff == true)
-				{
-					myPhoneOffUntilCancel();
-					myPhoneOffThread();
-					boPhoneOff = false;
-				}
-			}
 			// CodeBase is the path of the running executable; CeRunAppAtTime and its cancel both
 			// identify the app by it.
 			stAppPath = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.ToString();
@@ -865,7 +836,8 @@ namespace mPhoneSchedule_SP
 		/// <summary>
 		/// Re-runs the menu policy and licence check on every activation, skipped while a switch is
 		/// running. A registration string is tried first, and the trial date only if that does not
-		/// license the app.
+		/// license the app. Then the start argument m minimises the window once, and n or f
+		/// switches the phone once licensed.
 		/// </summary>
 		private void frmMain_Activated(object sender, System.EventArgs e)
 		{
@@ -1050,6 +1022,7 @@ namespace mPhoneSchedule_SP
 							// First run: today's short date is hashed, stored as the trial start,
 							// and the app is licensed for this session.
 							stTrialStart = myRegistration.Hash(stToday);
+							lblDays.Text = "Trial time remaining: 15 days";
 							boLicensed = true;
 							KeyH = myRegistry.OpenKey("HKCR", stRegKey);
 							if (KeyH != 0)
@@ -1057,6 +1030,7 @@ namespace mPhoneSchedule_SP
 								myRegistry.WriteString(KeyH, "Default", "REG_SZ", stTrialStart);
 								myRegistry.CloseKey(KeyH);
 							}
+							myDisplayPhoneStatus();
 						}
 					}
 					catch
@@ -1069,6 +1043,36 @@ namespace mPhoneSchedule_SP
 					}
 				}
 				boThreadRunning = false;
+				if (boMinimise == true)
+				{
+					try
+					{
+						IntPtr hwnd = FindWindow(null, myAppName);
+						ShowWindow(hwnd, SW_MINIMIZE);
+						boMinimise = false;
+					}
+					catch
+					{
+						;
+					}
+				}
+				// Start-argument switches run only when licensed and idle; the off-until state is
+				// cleared first so an old timed off does not switch the phone back on.
+				if (!boThreadRunning & boLicensed == true)
+				{
+					if (boPhoneOn == true)
+					{
+						myPhoneOffUntilCancel();
+						myPhoneOnThread();
+						boPhoneOn = false;
+					}
+					else if (boPhoneOff == true)
+					{
+						myPhoneOffUntilCancel();
+						myPhoneOffThread();
+						boPhoneOff = false;
+					}
+				}
 			}
 		}
 		/// <summary>
@@ -1200,7 +1204,7 @@ namespace mPhoneSchedule_SP
 					mnuToolsPhoneOff.Enabled = true;
 					mnuToolsPhoneOffOn.Enabled = true;
 					mnuToolsPhoneOffFor.Enabled = true;
-					mnuToolsExit.Enabled = true;
+					mnuToolsExit.Enabled = inDisableExit != 1;
 					mnuPhoneOffOn.Text = "Phone Off";
 					pictureBox1.Visible = false;
 					pictureBox2.Visible = true;
@@ -1227,7 +1231,7 @@ namespace mPhoneSchedule_SP
 					mnuToolsPhoneOff.Enabled = false;
 					mnuToolsPhoneOffOn.Enabled = false;
 					mnuToolsPhoneOffFor.Enabled = false;
-					mnuToolsExit.Enabled = true;
+					mnuToolsExit.Enabled = inDisableExit != 1;
 					mnuPhoneOffOn.Text = "Phone On";
 					pictureBox1.Visible = true;
 					pictureBox2.Visible = false;
@@ -2427,7 +2431,7 @@ namespace mPhoneSchedule_SP
 				{
 					// Options
 					myRegistry.WriteString(KeyH, "AllowClose", "REG_DWORD", "");
-					myRegistry.WriteString(KeyH, "Minimize", "REG_DWORD", "");
+					myRegistry.WriteString(KeyH, "NoMinimize", "REG_DWORD", "");
 					myRegistry.WriteString(KeyH, "DisableAudio", "REG_DWORD", "");
 					myRegistry.WriteString(KeyH, "BluetoothMode", "REG_DWORD", "");
 					// Schedule
