@@ -12,25 +12,26 @@ namespace Tests
     public class SmartphoneEditionTests : EditionFixture<mPhoneSchedule_SP.frmMain>
     {
         [Fact]
-        public void FirstStartBeginsTheTrialAndEnablesTheMenu()
+        public void FirstStartBeginsTheTrialAndTheFArgumentSwitchesOff()
         {
-            Start();
+            Start("f");
             Assert.True(Field<bool>(form, "boLicensed"));
             Assert.NotEqual("", Registry("HKCR", TrialKey, "Default"));
-            Click("mnuToolsPhoneOff");
+            Assert.Equal("Trial time remaining: 15 days", Text("lblDays"));
             Assert.True(RadioIs("1"));
         }
 
         [Fact]
-        public void AnExpiredTrialDisablesTheSwitches()
+        public void AnExpiredTrialDisablesTheSwitchesAndIgnoresTheNArgument()
         {
             TrialStartedDaysAgo(16);
-            Start();
+            File.WriteAllText(Path.Combine(Dir, "state.txt"), "equipstate=1\n");
+            Start("n");
             Assert.False(Field<bool>(form, "boLicensed"));
             Assert.Equal("Trial time remaining: 0 days", Text("lblDays"));
             Assert.False(Field<MenuItem>(form, "mnuToolsPhoneOn").Enabled);
-            Click("mnuToolsPhoneOff");
-            Assert.False(RadioIs("1"));
+            Click("mnuToolsPhoneOn");
+            Assert.False(RadioIs("5"));
         }
 
         [Fact]
@@ -38,7 +39,10 @@ namespace Tests
         {
             SetFlag("DisableAbout", 1);
             SetFlag("DisableOptions", 1);
+            SetFlag("DisableExit", 1);
             Start();
+            Assert.Equal("Phone On", Text("lblPhoneStatus"));
+            Assert.False(Field<MenuItem>(form, "mnuToolsExit").Enabled);
             Assert.False(Field<MenuItem>(form, "mnuHelpAbout").Enabled);
             Assert.False(Field<MenuItem>(form, "mnuToolsOptions").Enabled);
             Assert.True(Field<MenuItem>(form, "mnuToolsRegistration").Enabled);
@@ -149,10 +153,12 @@ namespace Tests
         {
             SetRegistry("MonSchOn", "REG_SZ", "09:15");
             SetFlag("AllowClose", 1);
+            SetFlag("NoMinimize", 1);
             Start();
             string message = AnswerMessageBox(() => Click("mnuToolsDefault"), DialogResult.Yes);
             Assert.Equal("Reset all settings to default values?", message);
             Assert.Equal("", Registry("HKLM", AppKey, "MonSchOn"));
+            Assert.Equal("", Registry("HKLM", AppKey, "NoMinimize"));
             Click("mnuToolsPhoneSchedule");
             Assert.Equal(new Time(7, 30), Field<TimeBox[]>(OpenForm<frmSchedule>(), "tbxOn")[0].Time);
         }

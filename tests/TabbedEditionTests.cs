@@ -33,20 +33,23 @@ namespace Tests
         }
 
         [Fact]
-        public void FirstStartBeginsTheTrialAndUnlocksTheControls()
+        public void FirstStartBeginsTheTrialAndUnlocksTheControlsAndTheFArgumentSwitchesOff()
         {
-            Start();
+            Start("f");
             Assert.True(Field<bool>(form, "boLicensed"));
             Assert.NotEqual("", Registry("HKCR", TrialKey, "Default"));
-            Assert.Equal("Phone On", Text("lblPhoneStatus"));
-            Assert.True(Control<Button>("btnPhoneOff").Enabled);
+            Assert.Equal("Trial time remaining: 15 days", Text("lblDays"));
+            Assert.True(RadioIs("1"));
+            Assert.True(WaitFor(() => Text("lblPhoneStatus") == "Phone Off" && Control<Button>("btnPhoneOn").Enabled));
         }
 
         [Fact]
-        public void AnExpiredTrialLeavesTheControlsDisabled()
+        public void AnExpiredTrialLeavesTheControlsDisabledAndIgnoresTheNArgument()
         {
             TrialStartedDaysAgo(20);
-            Start();
+            File.WriteAllText(Path.Combine(Dir, "state.txt"), "equipstate=1\n");
+            Start("n");
+            Assert.False(RadioIs("5"));
             Assert.False(Field<bool>(form, "boLicensed"));
             Assert.Equal("Trial time remaining: 0 days", Text("lblDays"));
             Assert.False(Control<Button>("btnPhoneOff").Enabled);
@@ -158,6 +161,9 @@ namespace Tests
         public void BluetoothSwitchesAndTheBluetoothScheduleFollowTheRadioInItsMode()
         {
             Start();
+            Assert.True(Field<MenuItem>(form, "mnuToolsBluetoothOn").Enabled);
+            Click("mnuToolsBluetoothOn");
+            Assert.Equal("1", State("bluetooth"));
             Click("btnDiscoverable");
             Assert.Equal("2", State("bluetooth"));
             Click("mnuToolsBluetoothOff");
