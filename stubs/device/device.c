@@ -323,7 +323,9 @@ typedef struct { uint32_t hDevice, dwMessageID; uintptr_t dwCallbackInstance, dw
 typedef struct { int used; long equip_seen; int count; LINEMESSAGE queue[MAX_QUEUE]; char dir[1024]; } line_app;
 typedef struct { uint32_t dwTotalSize, dwNeededSize, dwUsedSize, fixed[5], dwLineNameSize, dwLineNameOffset; } LINEDEVCAPS_HEAD;
 
-static line_app apps[MAX_APPS];
+static line_app apps[MAX_APPS];                 /* line app handle - 1; a handle just shut down is not handed out
+                                                   again at once, so a lineGetMessage still waiting on it fails */
+static int last_app = -1;                       /* the slot handed out last: the search for a free one starts after it */
 static intptr_t line_owner[MAX_APPS * 4];       /* line handle - 1 -> app handle, 0 when closed */
 static long equip_seq;                          /* radio reports so far, and when the last one is due */
 static double equip_set_at = -1e12;
@@ -345,8 +347,10 @@ int lineInitializeEx(intptr_t *lphLineApp, void *hInstance, void *callback, cons
                      uint32_t *lpdwNumDevs, uint32_t *lpdwAPIVersion, void *params)
 {
     pthread_mutex_lock(&lock);
-    for (int i = 0; i < MAX_APPS; i++) {
+    for (int n = 1; n <= MAX_APPS; n++) {
+        int i = (last_app + n) % MAX_APPS;
         if (apps[i].used) continue;
+        last_app = i;
         memset(&apps[i], 0, sizeof apps[i]);
         apps[i].used = 1;
         path_of(apps[i].dir, sizeof apps[i].dir, "");
