@@ -68,9 +68,10 @@ namespace Tests
         public void AnOffForPeriodEndsWithThePhoneOn()
         {
             Start();
+            DateTime minute = DateTime.Today.Add(TimeSpan.Parse(ThisMinute()));
             Click("mnuToolsPhoneOff30Mins");
             Assert.True(RadioIs("1"));
-            string until = DateTime.Now.AddMinutes(30).ToString("HH:mm");
+            string until = minute.AddMinutes(30).ToString("HH:mm");
             Assert.Equal(until, Registry("HKLM", AppKey, "PhoneOffUntil"));
             Assert.True(WaitFor(() => Text("lblSchedule") == "Schedule: On at " + new DateTime(2000, 1, 1, int.Parse(until.Substring(0, 2)), int.Parse(until.Substring(3)), 0).ToShortTimeString()));
             // The period is up: the off-until time is now.

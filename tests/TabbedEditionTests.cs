@@ -88,17 +88,19 @@ namespace Tests
         public void OffForAMenuPeriodAndOffUntilOnThePhoneTabComeBackOnWhenTheTimePasses()
         {
             Start();
+            DateTime minute = DateTime.Today.Add(TimeSpan.Parse(ThisMinute()));
             Click("mnuToolsPhoneOff180Mins");
             Assert.True(RadioIs("1"));
-            string until = DateTime.Now.AddMinutes(180).ToString("HH:mm");
+            string until = minute.AddMinutes(180).ToString("HH:mm");
             Assert.Equal(until, Registry("HKLM", AppKey, "PhoneOffUntil"));
             Assert.Equal("Schedule: On at " + until, Text("lblSchedule"));
             Click("mnuToolsPhoneOn");
             Assert.True(RadioIs("5"));
 
+            minute = DateTime.Today.Add(TimeSpan.Parse(ThisMinute()));
             Control<NumericUpDown>("numForHours").Value = 1;
             Control<NumericUpDown>("numForMins").Value = 30;
-            until = DateTime.Now.AddMinutes(90).ToString("HH:mm");
+            until = minute.AddMinutes(90).ToString("HH:mm");
             Assert.Equal(until, Control<TimeBox>("tbxUntil").Time.ToString());
             Control<RadioButton>("radUntil").Checked = true;
             Control<TimeBox>("tbxUntil").Time = new Time(DateTime.Now.AddMinutes(45).ToString("HH:mm"));
