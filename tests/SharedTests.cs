@@ -82,6 +82,25 @@ namespace Tests
         }
 
         [Fact]
+        public void ReleasingBothOfTwoPressedMouseButtonsStopsTheRepeat()
+        {
+            TimeBox box = new TimeBox();
+            int changes = 0;
+            box.TimeChanged += delegate { changes++; };
+            foreach (Control spin in box.Controls)
+                foreach (Control button in spin.Controls)
+                    if (!(bool)button.GetType().GetField("Down").GetValue(button))
+                    {
+                        Call(button, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                        Call(button, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                        Call(button, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                        Call(button, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                    }
+            WaitFor(() => false, 1000);
+            Assert.Equal(0, changes);
+        }
+
+        [Fact]
         public void TimeChangedFiresOnlyOnAChange()
         {
             TimeBox box = new TimeBox();
@@ -112,6 +131,19 @@ namespace Tests
             Assert.Equal("07:45", registry.ReadString(key, "MonSchOn"));
             Assert.Equal(1, registry.ReadDWord(key, "AllowClose"));
             Assert.Equal(0, registry.ReadDWord(key, "NoSuchValue"));
+            registry.CloseKey(key);
+
+            // A string is stored with its terminating null; a long one and a DWORD above 255 read back whole.
+            key = registry.OpenKey("HKLM", AppKey);
+            int size = 0;
+            uint type = 0;
+            EvveRix.Registry.Registry.RegQueryValueEx(key, "MonSchOn", 0, ref type, null, ref size);
+            Assert.Equal(12, size);
+            string path = new string('x', 200);
+            registry.WriteString(key, "Path", "REG_SZ", path);
+            Assert.Equal(path, registry.ReadString(key, "Path"));
+            registry.WriteString(key, "Count", "REG_DWORD", Convert.ToString(Convert.ToChar(300)));
+            Assert.Equal(300, registry.ReadDWord(key, "Count"));
             registry.CloseKey(key);
         }
 

@@ -103,7 +103,8 @@ namespace ReflectionIT
             get
             {
                 // Seconds are dropped, so the value is the current minute of the day.
-                return new Time(DateTime.Now.Hour, DateTime.Now.Minute);
+                DateTime now = DateTime.Now;
+                return new Time(now.Hour, now.Minute);
             }
         }
 

@@ -105,7 +105,8 @@ namespace EvveRix.Registry
         	string stRetVal = ""; 
         	char[] buf = new char[256]; 
         	
-        	size = buf.Length;
+        	// lpcbData counts bytes; the last char is kept for the terminating null.
+        	size = 2 * (buf.Length - 1);
         	lpType = REG_SZ;
         	RegQueryValueEx(hKey, stValue, 0, ref lpType, buf, ref size);
         	
@@ -146,16 +147,16 @@ namespace EvveRix.Registry
                     break;
             }
             
-            retVal = RegSetValueEx(hKey, stValueName, 0, openType, stValue, 2 * stValue.Length);
+            retVal = RegSetValueEx(hKey, stValueName, 0, openType, stValue, 2 * (stValue.Length + 1));
             return retVal;
         }
         
         public int ReadDWord(uint hKey, string stValue)
         {
         	int size; uint lpType; int retVal;
-        	char[] buf = new char[1]; 
+        	char[] buf = new char[2]; 
 
-        	size = buf.Length;
+        	size = 2 * buf.Length;
         	lpType = REG_DWORD;
            
 			RegQueryValueEx(hKey, stValue, 0, ref lpType, buf, ref size);

@@ -265,6 +265,7 @@ namespace ReflectionIT.Windows.Forms
                Brush backColor = new SolidBrush(SystemColors.Highlight);
 					e.Graphics.FillRectangle(backColor, this.ClientRectangle.X + 3, this.ClientRectangle.Y + 3, 15, this.ClientRectangle.Height - 6);
 					backColor.Dispose();
+					hourColor.Dispose();
 					hourColor = new SolidBrush(SystemColors.HighlightText);
 				}
 				if (this._minutesSelected)
@@ -272,6 +273,7 @@ namespace ReflectionIT.Windows.Forms
                Brush backColor = new SolidBrush(SystemColors.Highlight);
 					e.Graphics.FillRectangle(backColor, this.ClientRectangle.X + 3 + 16 + sepLength, this.ClientRectangle.Y + 3, 15, this.ClientRectangle.Height - 6);
 					backColor.Dispose();
+					minutesColor.Dispose();
 					minutesColor = new SolidBrush(SystemColors.HighlightText);
 				}
 			}

@@ -26,7 +26,8 @@ namespace ReflectionIT.Windows.Forms
          this._mouseDown = true;
          this.Refresh();
          // A fresh timer is created for each press, and OnMouseUp disposes it and clears the
-         // field.
+         // field; a timer still running from a press of another button is disposed first.
+         if (this._timer != null) this._timer.Dispose();
          this._timer = new System.Windows.Forms.Timer();
          this._timer.Tick += new EventHandler(this.TimerTick);
          this._timer.Interval = 400;
@@ -36,9 +37,12 @@ namespace ReflectionIT.Windows.Forms
       protected override void OnMouseUp(MouseEventArgs e)
       {
          base.OnMouseUp(e);
-         this._timer.Enabled = false;
-         this._timer.Dispose();
-         this._timer = null;
+         if (this._timer != null)
+         {
+            this._timer.Enabled = false;
+            this._timer.Dispose();
+            this._timer = null;
+         }
          this._mouseDown = false;
          this.Refresh();
       }
