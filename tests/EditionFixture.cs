@@ -16,6 +16,17 @@ namespace Tests
         protected const string TrialKey = @"\CLSID\{A235895F-F653-4b96-B045-2F7D9061686F}\InprocServer32";
         protected readonly EvveRix.Registry.Registry registry = new EvveRix.Registry.Registry();
 
+        /// <summary>
+        /// As on the device, controls may be touched only on the thread that made them; earlier
+        /// tests' forms are finalized first, without the check.
+        /// </summary>
+        protected EditionFixture()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Control.CheckForIllegalCrossThreadCalls = true;
+        }
+
         protected TForm Start(params string[] args)
         {
             form = (TForm)Activator.CreateInstance(typeof(TForm), new object[] { args });
@@ -103,6 +114,7 @@ namespace Tests
                 WaitFor(() => false, 500);
                 foreach (Form open in Application.OpenForms.Cast<Form>().ToArray()) open.Dispose();
             }
+            Control.CheckForIllegalCrossThreadCalls = false;
             base.Dispose();
         }
     }

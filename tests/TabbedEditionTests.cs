@@ -54,6 +54,8 @@ namespace Tests
             Assert.Equal("Trial time remaining: 0 days", Text("lblDays"));
             Assert.False(Control<Button>("btnPhoneOff").Enabled);
             Assert.False(Field<MenuItem>(form, "mnuToolsPhoneOff").Enabled);
+            Click("btnPhoneOffUntil");
+            Assert.Equal(0, Flag("PhoneOff"));
         }
 
         [Fact]
@@ -92,7 +94,7 @@ namespace Tests
             Click("mnuToolsPhoneOff180Mins");
             Assert.True(RadioIs("1"));
             string until = minute.AddMinutes(180).ToString("HH:mm");
-            Assert.Equal(until, Registry("HKLM", AppKey, "PhoneOffUntil"));
+            Assert.Equal(minute.AddMinutes(180).ToString("HH:mm yyyy-MM-dd"), Registry("HKLM", AppKey, "PhoneOffUntil"));
             Assert.Equal("Schedule: On at " + until, Text("lblSchedule"));
             Click("mnuToolsPhoneOn");
             Assert.True(RadioIs("5"));
@@ -108,9 +110,17 @@ namespace Tests
             Assert.InRange(Control<NumericUpDown>("numForMins").Value, 44m, 45m);
             Assert.True(WaitFor(() => Control<Button>("btnPhoneOffUntil").Enabled));
             Assert.Equal("Off Until " + Control<TimeBox>("tbxUntil").Time, Text("btnPhoneOffUntil"));
+            // A time earlier in the day than now is tomorrow's: the phone stays off past the next tick.
+            minute = DateTime.Today.Add(TimeSpan.Parse(ThisMinute()));
+            Control<TimeBox>("tbxUntil").Time = new Time(minute.AddMinutes(-15).ToString("HH:mm"));
+            Assert.Equal(23m, Control<NumericUpDown>("numForHours").Value);
             Click("btnPhoneOffUntil");
             Assert.True(RadioIs("1"));
             Assert.Equal(1, Flag("PhoneOff"));
+            Assert.Equal(minute.AddMinutes(1425).ToString("HH:mm yyyy-MM-dd"), Registry("HKLM", AppKey, "PhoneOffUntil"));
+            Assert.StartsWith(minute.AddMinutes(1425).ToString("yyyy-MM-dd HH:mm"), State("wakeup"));
+            WaitFor(() => false, 6000);
+            Assert.Equal("1", State("equipstate"));
 
             // The period is up: the off-until time is now.
             SetRegistry("PhoneOffUntil", "REG_SZ", ThisMinute());

@@ -451,7 +451,6 @@ namespace mPhoneSchedule {
 
                 myRegistry.CloseKey(regKey);
             }
-            myRegistry.CloseKey(regKey);
         }
 
         private void myPhoneOn() {
@@ -501,7 +500,7 @@ namespace mPhoneSchedule {
                 myRegistry.CloseKey(regKey);
             }
 
-            mySetWakeUp();
+            this.Invoke(new ThreadStart(mySetWakeUp));
             myInitialiseTAPI();
 
             if (boLicensed) {
@@ -544,7 +543,7 @@ namespace mPhoneSchedule {
                 myRegistry.CloseKey(regKey);
             }
 
-            mySetWakeUp();
+            this.Invoke(new ThreadStart(mySetWakeUp));
             myInitialiseTAPI();
 
             if (boLicensed) {
@@ -620,7 +619,8 @@ namespace mPhoneSchedule {
                     strCurMin = "0" + strCurMin;
                 }
                 string strNow = strCurHour + ":" + strCurMin;
-                myRegistry.WriteString(regKey, "PhoneOffUntil", "REG_SZ", strNow);
+                // The until date follows the time, so that a period past midnight ends on its day.
+                myRegistry.WriteString(regKey, "PhoneOffUntil", "REG_SZ", strNow + dteDateTime.ToString(" yyyy-MM-dd"));
                 myRegistry.CloseKey(regKey);
                 lblSchedule.Text = "Schedule: On at " + strNow;
             }
@@ -1003,8 +1003,8 @@ namespace mPhoneSchedule {
             DateTime dtNext = DateTime.MinValue;
             string stWakeTime = "";
             string stWakeReason = "Reason: Scheduled";
-            if (inPhoneOff == 1 && stUntilTime.Length == 5) {
-                dtNext = DateTime.Today.AddMinutes(Convert.ToInt16(stUntilTime.Substring(0, 2)) * 60 + Convert.ToInt16(stUntilTime.Substring(3, 2)));
+            if (inPhoneOff == 1 && stUntilTime.Length >= 5) {
+                dtNext = (stUntilTime.Length > 5 ? DateTime.Parse(stUntilTime.Substring(6)) : DateTime.Today).AddMinutes(Convert.ToInt16(stUntilTime.Substring(0, 2)) * 60 + Convert.ToInt16(stUntilTime.Substring(3, 2)));
                 stWakeTime = "Schedule: On at ";
                 stWakeReason = "Reason: Phone temporarily turned off";
             }

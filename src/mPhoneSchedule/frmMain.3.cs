@@ -221,6 +221,7 @@ namespace mPhoneSchedule
                             int inPhoneOffUntilHour = Convert.ToInt16(stPhoneOffUntil.Substring(0, 2));
                             int inPhoneOffUntilMin = Convert.ToInt16(stPhoneOffUntil.Substring(3, 2));
                             int inPhoneOffUntilTime = inPhoneOffUntilHour * 60 + inPhoneOffUntilMin;
+                            if (stPhoneOffUntil.Length > 5) inPhoneOffUntilTime += (DateTime.Parse(stPhoneOffUntil.Substring(6)) - DateTime.Today).Days * 24 * 60;
                             if (inPhoneOffUntilTime <= inCurrentMinuteOfDay)
                             {
                                 lblSchedule.Text = "Schedule: Updating...";
@@ -242,7 +243,7 @@ namespace mPhoneSchedule
                 //If at appointed time...
                 if (boUseThisDay)
                 {
-                        if (inOnHour == inCurrentScheduleHour && inOnMin == inCurrentScheduleMin)
+                        if (inOnHour == inCurrentScheduleHour && inOnMin == inCurrentScheduleMin && !boThreadRunning)
                         {
                             boMinAfter = true;
                             myPhoneOnThread();

@@ -270,7 +270,8 @@ namespace mPhoneSchedule
 		private void btnPhoneOffUntil_Click(object sender, System.EventArgs e)
 		{
 			// Works in minutes since midnight and ignores seconds; for example, 14:30 chosen at
-			// 13:45 gives 870 - 825 = 45 minutes.
+			// 13:45 gives 870 - 825 = 45 minutes, and 00:30 chosen at 23:45 the 45 minutes to
+			// that time tomorrow.
 			int inSetHour = tbxUntil.Time.Hours;
 			int inSetMinute = tbxUntil.Time.Minutes;
 			int inSetTotal = (inSetHour * 60) + inSetMinute;
@@ -281,9 +282,12 @@ namespace mPhoneSchedule
 
 			// This is the amount of minutes between by clock and the date/time we have selected
 			int inDiff = inSetTotal - inCurrentTotal;
+			if (inDiff < 0) inDiff += 24 * 60;
 
 			// Phone off the number of minutes we've calculated
-			myPhoneOffXMins(inDiff);
+			if (! boThreadRunning && boLicensed) {
+				myPhoneOffXMins(inDiff);
+			}
 
 		}
 
@@ -475,6 +479,7 @@ namespace mPhoneSchedule
 		{
 			if (radUntil.Checked) {
 				int inMins = tbxUntil.Time.TotalMinutes() - (DateTime.Now.Hour * 60 + DateTime.Now.Minute);
+				if (inMins < 0) inMins += 24 * 60;
 				numForHours.Value = Math.Max(inMins, 0) / 60;
 				numForMins.Value = Math.Max(inMins, 0) % 60;
 				btnPhoneOffUntil.Text = "Off Until " + tbxUntil.Time.ToString();

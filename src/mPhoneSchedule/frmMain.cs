@@ -563,7 +563,7 @@ namespace mPhoneSchedule {
 		private void myScreenPower(VIDEO_POWER_STATE powerState) {
 			try {
 				IntPtr hDC = GetDC(IntPtr.Zero);
-				int escape = QUERYESCSUPPORT;
+				int escape = SETPOWERMANAGEMENT;
 				if (ExtEscape(hDC, QUERYESCSUPPORT, Marshal.SizeOf(typeof(int)), ref escape, 0, IntPtr.Zero) != IntPtr.Zero) {
 					int[] settings = new int[] { 3 * Marshal.SizeOf(typeof(int)), 1, (int)powerState };
 					ExtEscape(hDC, SETPOWERMANAGEMENT, settings[0], settings, 0, IntPtr.Zero);
