@@ -72,8 +72,13 @@ namespace Tests
             Click("mnuToolsPhoneOff30Mins");
             Assert.True(RadioIs("1"));
             string until = minute.AddMinutes(30).ToString("HH:mm");
-            Assert.Equal(until, Registry("HKLM", AppKey, "PhoneOffUntil"));
+            Assert.Equal(minute.AddMinutes(30).ToString("HH:mm yyyy-MM-dd"), Registry("HKLM", AppKey, "PhoneOffUntil"));
             Assert.True(WaitFor(() => Text("lblSchedule") == "Schedule: On at " + new DateTime(2000, 1, 1, int.Parse(until.Substring(0, 2)), int.Parse(until.Substring(3)), 0).ToShortTimeString()));
+            // An until time of tomorrow earlier in the day than now keeps the phone off and wakes on its day.
+            SetRegistry("PhoneOffUntil", "REG_SZ", minute.AddMinutes(-15).AddDays(1).ToString("HH:mm yyyy-MM-dd"));
+            Assert.True(WaitFor(() => State("wakeup").StartsWith(minute.AddMinutes(-15).AddDays(1).ToString("yyyy-MM-dd HH:mm"))));
+            WaitFor(() => false, 2000);
+            Assert.Equal("1", State("equipstate"));
             // The period is up: the off-until time is now.
             SetRegistry("PhoneOffUntil", "REG_SZ", ThisMinute());
             Assert.True(RadioIs("5"));

@@ -1256,6 +1256,11 @@ namespace mPhoneSchedule_SP
 		private void myDisplayPhoneStatus()
 		{
 			myInitialiseTAPI();
+			// With no cellular line the status is left as it is.
+			if (myLine == null)
+			{
+				return;
+			}
 			LINEEQUIPSTATE lpEquipState;
 			LINERADIOSUPPORT lpRadioSupport;
 			NativeTapi.lineGetEquipmentState(myLine.hLine, out lpEquipState, out lpRadioSupport);
@@ -1441,7 +1446,7 @@ namespace mPhoneSchedule_SP
 			try
 			{
 				System.IntPtr DC = GetDC(System.IntPtr.Zero);
-				int escape = QUERYESCSUPPORT;
+				int escape = SETPOWERMANAGEMENT;
 				if (ExtEscape(DC, QUERYESCSUPPORT, System.Runtime.InteropServices.Marshal.SizeOf(escape.GetType()), ref escape, 0,System.IntPtr.Zero) != System.IntPtr.Zero)
 				{
 					int[] settings = new int[3];
@@ -1467,7 +1472,7 @@ namespace mPhoneSchedule_SP
 			try
 			{
 				System.IntPtr DC = GetDC(System.IntPtr.Zero);
-				int escape = QUERYESCSUPPORT;
+				int escape = SETPOWERMANAGEMENT;
 				if (ExtEscape(DC, QUERYESCSUPPORT, System.Runtime.InteropServices.Marshal.SizeOf(escape.GetType()), ref escape, 0,System.IntPtr.Zero) != System.IntPtr.Zero)
 				{
 					int[] settings = new int[3];
@@ -1885,8 +1890,8 @@ namespace mPhoneSchedule_SP
 				SystemTime stUntil;
 				stUntil = new SystemTime();
 
-				// A set PhoneOff flag overrides the schedule; its "HH:MM" time is always placed on
-				// today's date.
+				// A set PhoneOff flag overrides the schedule; its "HH:MM" time is placed on the date
+				// that follows it, or on today's date when none does.
 				inPhoneOff = myRegistry.ReadDWord(KeyH, "PhoneOff");
 				stUntilTime = myRegistry.ReadString(KeyH, "PhoneOffUntil");
 				
@@ -1897,11 +1902,12 @@ namespace mPhoneSchedule_SP
 					int inUntilMin;
 					inUntilHour = Convert.ToInt16(stUntilTime.Substring(0, 2));
 					inUntilMin = Convert.ToInt16(stUntilTime.Substring(3, 2));
+					DateTime dtUntilDay = stUntilTime.Length > 5 ? DateTime.Parse(stUntilTime.Substring(6)) : DateTime.Now;
 
-					stUntil.wYear = Convert.ToUInt16(DateTime.Now.Year);
-					stUntil.wMonth = Convert.ToUInt16(DateTime.Now.Month);
-					stUntil.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek); ;
-					stUntil.wDay = Convert.ToUInt16(DateTime.Now.Day);
+					stUntil.wYear = Convert.ToUInt16(dtUntilDay.Year);
+					stUntil.wMonth = Convert.ToUInt16(dtUntilDay.Month);
+					stUntil.wDayOfWeek = Convert.ToUInt16(dtUntilDay.DayOfWeek); ;
+					stUntil.wDay = Convert.ToUInt16(dtUntilDay.Day);
 					stUntil.wHour = Convert.ToUInt16(inUntilHour);
 					stUntil.wMinute = Convert.ToUInt16(inUntilMin);
 					stUntil.wSecond = Convert.ToUInt16(0);
@@ -2026,10 +2032,18 @@ namespace mPhoneSchedule_SP
 		{
 			UInt32 KeyH = 0;
 			
-			// Turn the phone on
-			LINEEQUIPSTATE lpEquipState;
+			// Turn the phone on; without a cellular line (none found, or TAPI being rebuilt) the
+			// state stays FULL and the radio is left alone.
+			LINEEQUIPSTATE lpEquipState = LINEEQUIPSTATE.FULL;
 			LINERADIOSUPPORT lpRadioSupport;
-			NativeTapi.lineGetEquipmentState(myLine.hLine, out lpEquipState, out lpRadioSupport);
+			try
+			{
+				NativeTapi.lineGetEquipmentState(myLine.hLine, out lpEquipState, out lpRadioSupport);
+			}
+			catch
+			{
+				;
+			}
 			if (lpEquipState.ToString() != "FULL")
 			{
 				// Get PIN
@@ -2102,8 +2116,9 @@ namespace mPhoneSchedule_SP
 				}
 				myRegistry.CloseKey(KeyH);
 			}
-			// Reset wake up event
-			mySetWakeUp();
+			// Reset wake up event; it shows the next switch in the labels, so it runs on the form's
+			// thread.
+			this.Invoke(new System.Threading.ThreadStart(mySetWakeUp));
 			// Update Labels/ Menus
 			myInitialiseTAPI();
 			if (boLicensed == true)
@@ -2127,9 +2142,17 @@ namespace mPhoneSchedule_SP
 		private void myPhoneOff()
 		{
 			boTurnPhoneOff = false;
-			LINEEQUIPSTATE lpEquipState;
+			// As in myPhoneOn, without a cellular line the radio is left alone.
+			LINEEQUIPSTATE lpEquipState = LINEEQUIPSTATE.MINIMUM;
 			LINERADIOSUPPORT lpRadioSupport;
-			NativeTapi.lineGetEquipmentState(myLine.hLine, out lpEquipState, out lpRadioSupport);
+			try
+			{
+				NativeTapi.lineGetEquipmentState(myLine.hLine, out lpEquipState, out lpRadioSupport);
+			}
+			catch
+			{
+				;
+			}
 			if (lpEquipState.ToString() != "MINIMUM")
 			{
 				// Phone off
@@ -2154,8 +2177,9 @@ namespace mPhoneSchedule_SP
 				}
 				myRegistry.CloseKey(KeyH);
 			}
-			// Reset wake up event
-			mySetWakeUp();
+			// Reset wake up event; it shows the next switch in the labels, so it runs on the form's
+			// thread.
+			this.Invoke(new System.Threading.ThreadStart(mySetWakeUp));
 			// Update Labels/ Menus
 			myInitialiseTAPI();
 			if (boLicensed == true)
@@ -2254,7 +2278,8 @@ namespace mPhoneSchedule_SP
 					stUntilMin = "0" + stUntilMin;
 				}
 				string stUntilTime = stUntilHour + ":" + stUntilMin;
-				myRegistry.WriteString(KeyH, "PhoneOffUntil", "REG_SZ", stUntilTime);
+				// The until date follows the time, so that a period past midnight ends on its day.
+				myRegistry.WriteString(KeyH, "PhoneOffUntil", "REG_SZ", stUntilTime + datOffUntil.ToString(" yyyy-MM-dd"));
 				myRegistry.CloseKey(KeyH);
 				lblSchedule.Text = "Schedule: On at " + stUntilTime;
 			}
@@ -2707,10 +2732,16 @@ namespace mPhoneSchedule_SP
 							inUntilHour = Convert.ToInt16(stUntilTime.Substring(0, 2));
 							inUntilMin = Convert.ToInt16(stUntilTime.Substring(3, 2));
 							intOffTime = (inUntilHour * 60) + inUntilMin;
-							// The off-until period ends once its minute of the day is at or before
-							// the current one; e.g. "10:03" (603) ends on the first tick from
-							// 10:03. The phone is switched on, minimised afterwards, and both
-							// off-until values are cleared.
+							// A date after the time moves the minute by the days from today to it.
+							if (stUntilTime.Length > 5)
+							{
+								intOffTime += (DateTime.Parse(stUntilTime.Substring(6)) - DateTime.Today).Days * 24 * 60;
+							}
+							// The off-until period ends once its minute is at or before the
+							// current one; e.g. "10:03" (603) ends on the first tick from 10:03,
+							// and "00:10" of tomorrow (1450) not before midnight. The phone is
+							// switched on, minimised afterwards, and both off-until values are
+							// cleared.
 							if (intOffTime <= intCurrentTime)
 							{
 								// Turn phone on and back on schedule.
@@ -2730,7 +2761,7 @@ namespace mPhoneSchedule_SP
 					{
 						// When the on and off times are equal, the on switch starts first and sets
 						// boThreadRunning, so the off check below does nothing.
-						if (inOnHour == inHour & inOnMin == inMin)
+						if (inOnHour == inHour & inOnMin == inMin && !boThreadRunning)
 						{
 							boMinAfter = true;
 							myPhoneOnThread();

@@ -276,7 +276,7 @@ namespace mPhoneSchedule_SP
           myVal = Convert.ToString(Convert.ToChar(1));
           myRegistry.WriteString(hk, "NoMinimize", "REG_DWORD", myVal);
         }
-        myRegistry.WriteString(hk, "Minimize", "REG_DWORD", myVal);
+        myRegistry.WriteString(hk, "Minimize", "REG_DWORD", Convert.ToString(Convert.ToChar(Convert.ToInt32(cmbMinimize.Text == "Yes"))));
 
         // Write the Disable Audio Notification
         if (cmbDisableAudio.Text == "Yes")
@@ -413,9 +413,9 @@ namespace mPhoneSchedule_SP
         sr.Close();
         if (myRead.EndsWith("m"))
         {
-          // Drop the first two characters and any trailing " m" is kept out. For example, "12ab m"
-          // becomes "ab m", then "3ab m".
-          string myall = myRead.Substring(2);
+          // Drop the first two characters and the trailing " m". For example, "12#ab m" becomes
+          // "#ab", then "2#ab".
+          string myall = myRead.Substring(2, myRead.Length - 4);
           myall = System.Convert.ToString(myall.Length - 1) + myall;
           System.IO.File.Delete(filepath);
           System.IO.StreamWriter sw = new System.IO.StreamWriter(filepath, false);
