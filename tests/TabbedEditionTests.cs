@@ -200,6 +200,9 @@ namespace Tests
         {
             Start();
             Check("chkBusy", true);
+            Check("chkScreenOff", false);
+            Check("chkFree", true);
+            Assert.Equal(1, Flag("Free"));
             Check("chkFree", false);
             string calendar = Path.Combine(Dir, "calendar.txt");
             DateTime minute = DateTime.Today.Add(TimeSpan.Parse(ThisMinute()));
@@ -207,6 +210,19 @@ namespace Tests
             Assert.True(RadioIs("1"));
             File.WriteAllText(calendar, minute.AddHours(-1) + "\t" + DateTime.Today.Add(TimeSpan.Parse(ThisMinute())) + "\t2\t0\tbusy\n");
             Assert.True(RadioIs("5"));
+        }
+
+        [Fact]
+        public void MinimiseOnStartUpMarksTheStartUpShortcut()
+        {
+            string shortcut = Path.Combine(Dir, "Windows", "StartUp", "mPhoneSchedule.lnk");
+            Directory.CreateDirectory(Path.GetDirectoryName(shortcut));
+            File.WriteAllText(shortcut, "9#\"a.exe\"");
+            Start();
+            Assert.EndsWith(".exe\" m", File.ReadAllText(shortcut));
+            Check("chkMinimize", false);
+            Start();
+            Assert.EndsWith(".exe\"", File.ReadAllText(shortcut));
         }
 
         [Fact]
