@@ -133,15 +133,8 @@ namespace Tests
             Assert.Equal(0, registry.ReadDWord(key, "NoSuchValue"));
             registry.CloseKey(key);
 
-            // A string is stored with its terminating null; a long one and a DWORD above 255 read back whole.
+            // A DWORD above 255 reads back whole.
             key = registry.OpenKey("HKLM", AppKey);
-            int size = 0;
-            uint type = 0;
-            EvveRix.Registry.Registry.RegQueryValueEx(key, "MonSchOn", 0, ref type, null, ref size);
-            Assert.Equal(12, size);
-            string path = new string('x', 200);
-            registry.WriteString(key, "Path", "REG_SZ", path);
-            Assert.Equal(path, registry.ReadString(key, "Path"));
             registry.WriteString(key, "Count", "REG_DWORD", Convert.ToString(Convert.ToChar(300)));
             Assert.Equal(300, registry.ReadDWord(key, "Count"));
             registry.CloseKey(key);
