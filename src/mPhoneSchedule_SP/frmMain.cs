@@ -2250,8 +2250,8 @@ namespace mPhoneSchedule_SP
 		}
 		/// <summary>
 		/// Starts the off switch, then stores PhoneOff as 1 and the return time as zero-padded
-		/// "HH:MM", which Timer_Tick and mySetWakeUp read back. Example: 5 minutes from 09:58 gives
-		/// "10:03".
+		/// "HH:MM" followed by its date, which Timer_Tick and mySetWakeUp read back. Example: 5
+		/// minutes from 09:58 on 1 May 2026 gives "10:03 2026-05-01".
 		/// </summary>
 		private void myPhoneOffXMins(int inMins)
 		{
