@@ -480,8 +480,8 @@ namespace mPhoneSchedule
 			if (radUntil.Checked) {
 				int inMins = tbxUntil.Time.TotalMinutes() - (DateTime.Now.Hour * 60 + DateTime.Now.Minute);
 				if (inMins < 0) inMins += 24 * 60;
-				numForHours.Value = Math.Max(inMins, 0) / 60;
-				numForMins.Value = Math.Max(inMins, 0) % 60;
+				numForHours.Value = inMins / 60;
+				numForMins.Value = inMins % 60;
 				btnPhoneOffUntil.Text = "Off Until " + tbxUntil.Time.ToString();
 				btnPhoneOffUntil.Enabled = inMins > 0 && boPhoneIsOn;
 			}
