@@ -309,15 +309,15 @@ namespace mPhoneSchedule
                     stFindItemFilter = stFindItemFilter + ")";
                     PocketOutlook.Application myOlApplication = new PocketOutlook.Application();
                     myOlApplication.Logon(); 
-                    ItemCollection olCalendarItems = myOlApplication.GetDefaultFolder(9).Items.Restrict(stFindItemFilter);
+                    ItemCollection olCalendarItems = myOlApplication.GetDefaultFolder(folderCalendarConst).Items.Restrict(stFindItemFilter);
 
                     bool boApptStartsNow = false;
                     Appointment olAppt = null;
                     if (olCalendarItems.Count > 0)
                     {
-                        olCalendarItems.Sort(("[Start]"), false);
+                        olCalendarItems.Sort("[Start]", false);
 
-                        olAppt = (Appointment)(object)olCalendarItems.Item(1);
+                        olAppt = (Appointment)olCalendarItems.Item(1);
                         DateTime dtApptStart = olAppt.Start;
 
                         if (dtApptStart.Year == DateTime.Now.Year)
@@ -384,14 +384,14 @@ namespace mPhoneSchedule
                             }
 
                             stFindItemFilter = stFindItemFilter + ")";
-                            olCalendarItems = myOlApplication.GetDefaultFolder(9).Items.Restrict(stFindItemFilter);
+                            olCalendarItems = myOlApplication.GetDefaultFolder(folderCalendarConst).Items.Restrict(stFindItemFilter);
 
 
                             if (olCalendarItems.Count > 0)
                             {
-                                olCalendarItems.Sort(("[End]"), false);
+                                olCalendarItems.Sort("[End]", false);
 
-                                olAppt = (Appointment)(object)olCalendarItems.Item(1);
+                                olAppt = (Appointment)olCalendarItems.Item(1);
                                 DateTime dtAppEnd = olAppt.End;
 
                                 if (dtAppEnd.Year == DateTime.Now.Year)

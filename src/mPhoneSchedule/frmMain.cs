@@ -100,7 +100,7 @@ namespace mPhoneSchedule {
 		private string stAppPath;
 
         /// <summary>
-        /// Create a log file StreamReader object
+        /// Create a log file StreamWriter object
         /// </summary>
         public StreamWriter swLogFile;
 
@@ -590,7 +590,7 @@ namespace mPhoneSchedule {
 			if (regKey != 0) {
 				if (myRegistry.ReadDWord(regKey, "DisableAudio") == 0) {
 					string stPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\" + stWave;
-					WCE_PlaySound(stPath, IntPtr.Zero, 0x00020001); // SND_FILENAME | SND_ASYNC
+					new EvveRix.Sound.Sound(stPath).Play();
 				}
 				myRegistry.CloseKey(regKey);
 			}
