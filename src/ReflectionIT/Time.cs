@@ -264,7 +264,7 @@ namespace ReflectionIT
         /// </remarks>
         public static explicit operator float(Time t1)
         {
-            return (float)t1.TotalMinutes();
+            return t1.TotalMinutes();
         }
 
         /// <summary>
@@ -364,8 +364,8 @@ namespace ReflectionIT
             }
             // Integer division carries whole hours: 85 minutes adds 1 hour, and the remainder of
             // 25 stays, so 05:85 becomes 06:25.
-            _hours += _minutes / (int)60;
-            _minutes = _minutes % (int)60;            
+            _hours += _minutes / 60;
+            _minutes = _minutes % 60;            
         }
 
         //
@@ -394,7 +394,7 @@ namespace ReflectionIT
             // A negative amount is turned into a positive Time and subtracted, because the double
             // constructor rejects negative hours. For example, 01:00 with -2 gives 60 − 120 and
             // throws.
-            if (value < (double)0.0)
+            if (value < 0.0)
             {
                 newTime = this - new Time(value * -1.0);
             }

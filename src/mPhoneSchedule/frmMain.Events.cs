@@ -354,13 +354,13 @@ namespace mPhoneSchedule
 			// mode follows this button's state whichever radio button raised the change.
 			if (radBluetoothOn.Checked) {
 				if (hKey != 0) {
-					String stData = Convert.ToString( Convert.ToChar( Convert.ToInt32(1) ) );
+					String stData = Convert.ToString( Convert.ToChar(1) );
 					myRegistry.WriteString(hKey, "BluetoothMode", "REG_DWORD",  stData);
 					myRegistry.CloseKey( hKey );
 				}
 			} else {
 				if (hKey != 0) {
-					String stData = Convert.ToString( Convert.ToChar( Convert.ToInt32(2) ) );
+					String stData = Convert.ToString( Convert.ToChar(2) );
 					myRegistry.WriteString(hKey, "BluetoothMode", "REG_DWORD",  stData);
 					myRegistry.CloseKey( hKey );
 				}

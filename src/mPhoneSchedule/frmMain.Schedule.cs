@@ -131,49 +131,49 @@ namespace mPhoneSchedule
                 switch (inDayOfWeek)
                 {
                     case 0:
-                        boUseThisDay = Convert.ToBoolean(chkSun.Checked);
+                        boUseThisDay = chkSun.Checked;
                         inOnHour = tbxSunOn.Time.Hours;
                         inOnMin = tbxSunOn.Time.Minutes;
                         inOffHour = tbxSunOff.Time.Hours;
                         inOffMin = tbxSunOff.Time.Minutes;
                         break;
                     case 1:
-                        boUseThisDay = Convert.ToBoolean(chkMon.Checked);
+                        boUseThisDay = chkMon.Checked;
                         inOnHour = tbxMonOn.Time.Hours;
                         inOnMin = tbxMonOn.Time.Minutes;
                         inOffHour = tbxMonOff.Time.Hours;
                         inOffMin = tbxMonOff.Time.Minutes;
                         break;
                     case 2:
-                        boUseThisDay = Convert.ToBoolean(chkTue.Checked);
+                        boUseThisDay = chkTue.Checked;
                         inOnHour = tbxTueOn.Time.Hours;
                         inOnMin = tbxTueOn.Time.Minutes;
                         inOffHour = tbxTueOff.Time.Hours;
                         inOffMin = tbxTueOff.Time.Minutes;
                         break;
                     case 3:
-                        boUseThisDay = Convert.ToBoolean(chkWed.Checked);
+                        boUseThisDay = chkWed.Checked;
                         inOnHour = tbxWedOn.Time.Hours;
                         inOnMin = tbxWedOn.Time.Minutes;
                         inOffHour = tbxWedOff.Time.Hours;
                         inOffMin = tbxWedOff.Time.Minutes;
                         break;
                     case 4:
-                        boUseThisDay = Convert.ToBoolean(chkThu.Checked);
+                        boUseThisDay = chkThu.Checked;
                         inOnHour = tbxThuOn.Time.Hours;
                         inOnMin = tbxThuOn.Time.Minutes;
                         inOffHour = tbxThuOff.Time.Hours;
                         inOffMin = tbxThuOff.Time.Minutes;
                         break;
                     case 5:
-                        boUseThisDay = Convert.ToBoolean(chkFri.Checked);
+                        boUseThisDay = chkFri.Checked;
                         inOnHour = tbxFriOn.Time.Hours;
                         inOnMin = tbxFriOn.Time.Minutes;
                         inOffHour = tbxFriOff.Time.Hours;
                         inOffMin = tbxFriOff.Time.Minutes;
                         break;
                     case 6:
-                        boUseThisDay = Convert.ToBoolean(chkSat.Checked);
+                        boUseThisDay = chkSat.Checked;
                         inOnHour = tbxSatOn.Time.Hours;
                         inOnMin = tbxSatOn.Time.Minutes;
                         inOffHour = tbxSatOff.Time.Hours;
@@ -191,7 +191,7 @@ namespace mPhoneSchedule
                 stScheduleOn.wDay = Convert.ToUInt16(DateTime.Now.Day);
                 stScheduleOn.wHour = Convert.ToUInt16(inOnHour);
                 stScheduleOn.wMinute = Convert.ToUInt16(inOnMin);
-                stScheduleOn.wSecond = Convert.ToUInt16(0);
+                stScheduleOn.wSecond = 0;
                 stScheduleOn.wMilliseconds = 0;
         
                 SystemTime stScheduleOff = new SystemTime();
@@ -201,7 +201,7 @@ namespace mPhoneSchedule
                 stScheduleOff.wDay = Convert.ToUInt16(DateTime.Now.Day);
                 stScheduleOff.wHour = Convert.ToUInt16(inOffHour);
                 stScheduleOff.wMinute = Convert.ToUInt16(inOffMin);
-                stScheduleOff.wSecond = Convert.ToUInt16(0);
+                stScheduleOff.wSecond = 0;
                 stScheduleOff.wMilliseconds = 0;
 
                 int inCurrentMinuteOfDay = DateTime.Now.Hour * 60 + DateTime.Now.Minute;

@@ -24,7 +24,7 @@ namespace mPhoneSchedule {
             if (regKey != 0){
                 inValue = myRegistry.ReadDWord(regKey, "DoNotUseMonForAll");
 				if (inValue == 1){
-					chkUseMonForAllDays.Checked = false;;
+					chkUseMonForAllDays.Checked = false;
 				}
 				else{
 					chkUseMonForAllDays.Checked = true;
@@ -44,14 +44,14 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxMonOn.Time = theTime;
 
                 strValue = myRegistry.ReadString(regKey, "MonSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxMonOff.Time = theTime;
                 
                 if (chkMon.Checked) {
@@ -80,14 +80,14 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxTueOn.Time = theTime;
 
                 strValue = myRegistry.ReadString(regKey, "TueSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxTueOff.Time = theTime;
                 
                 if (chkTue.Checked){
@@ -124,14 +124,14 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxWedOn.Time = theTime;
 
                 strValue = myRegistry.ReadString(regKey, "WedSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxWedOff.Time = theTime;
                 
                 if (chkWed.Checked){
@@ -168,14 +168,14 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxThuOn.Time = theTime;
 
                 strValue = myRegistry.ReadString(regKey, "ThuSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxThuOff.Time = theTime;
                 
                 if (chkThu.Checked){
@@ -212,14 +212,14 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxFriOn.Time = theTime;
 
                 strValue = myRegistry.ReadString(regKey, "FriSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxFriOff.Time = theTime;
                 
                 if (chkFri.Checked){
@@ -256,14 +256,14 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxSatOn.Time = theTime;
 
                 strValue = myRegistry.ReadString(regKey, "SatSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxSatOff.Time = theTime;
                 
                 if (chkSat.Checked){
@@ -300,14 +300,14 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxSunOn.Time = theTime;
 
                 strValue = myRegistry.ReadString(regKey, "SunSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time((int)Convert.ToInt16(strValue.Substring(0, 2)), (int)Convert.ToInt16(strValue.Substring(3, 2)));
+                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 tbxSunOff.Time = theTime;
                 
                 if (chkSun.Checked){
@@ -742,7 +742,7 @@ namespace mPhoneSchedule {
             else {
                 myEnableMinimize();
             }
-            stAppPath = Assembly.GetExecutingAssembly().GetName().CodeBase.ToString();
+            stAppPath = Assembly.GetExecutingAssembly().GetName().CodeBase;
             mySetWakeUp();
         }
 

@@ -830,7 +830,7 @@ namespace mPhoneSchedule_SP
 			}
 			// CodeBase is the path of the running executable; CeRunAppAtTime and its cancel both
 			// identify the app by it.
-			stAppPath = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.ToString();
+			stAppPath = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
 			mySetWakeUp();
 		}
 		/// <summary>
@@ -1825,11 +1825,11 @@ namespace mPhoneSchedule_SP
 				st = new SystemTime();
 				st.wYear = Convert.ToUInt16(DateTime.Now.Year);
 				st.wMonth = Convert.ToUInt16(DateTime.Now.Month);
-				st.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek); ;
+				st.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek);
 				st.wDay = Convert.ToUInt16(DateTime.Now.Day);
 				st.wHour = Convert.ToUInt16(inOnHour);
 				st.wMinute = Convert.ToUInt16(inOnMin);
-				st.wSecond = Convert.ToUInt16(0);
+				st.wSecond = 0;
 				st.wMilliseconds = 0;
 
 				int inTimeOn;
@@ -1839,11 +1839,11 @@ namespace mPhoneSchedule_SP
 				stOff = new SystemTime();
 				stOff.wYear = Convert.ToUInt16(DateTime.Now.Year);
 				stOff.wMonth = Convert.ToUInt16(DateTime.Now.Month);
-				stOff.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek); ;
+				stOff.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek);
 				stOff.wDay = Convert.ToUInt16(DateTime.Now.Day);
 				stOff.wHour = Convert.ToUInt16(inOffHour);
 				stOff.wMinute = Convert.ToUInt16(inOffMin);
-				stOff.wSecond = Convert.ToUInt16(0);
+				stOff.wSecond = 0;
 				stOff.wMilliseconds = 0;
 
 				DateTime objNextDay;
@@ -1861,7 +1861,7 @@ namespace mPhoneSchedule_SP
 				monOn.wDay = Convert.ToUInt16(objNextDay.Day);
 				monOn.wHour = Convert.ToUInt16(inMonOnHour);
 				monOn.wMinute = Convert.ToUInt16(inMonOnMin);
-				monOn.wSecond = Convert.ToUInt16(0);
+				monOn.wSecond = 0;
 				monOn.wMilliseconds = 0;
 
 				int inMonTimeOn;
@@ -1875,7 +1875,7 @@ namespace mPhoneSchedule_SP
 				monOff.wDay = Convert.ToUInt16(objNextDay.Day);
 				monOff.wHour = Convert.ToUInt16(inMonOffHour);
 				monOff.wMinute = Convert.ToUInt16(inMonOffMin);
-				monOff.wSecond = Convert.ToUInt16(0);
+				monOff.wSecond = 0;
 				monOff.wMilliseconds = 0;
 
 				int inMonTimeOff;
@@ -1906,11 +1906,11 @@ namespace mPhoneSchedule_SP
 
 					stUntil.wYear = Convert.ToUInt16(dtUntilDay.Year);
 					stUntil.wMonth = Convert.ToUInt16(dtUntilDay.Month);
-					stUntil.wDayOfWeek = Convert.ToUInt16(dtUntilDay.DayOfWeek); ;
+					stUntil.wDayOfWeek = Convert.ToUInt16(dtUntilDay.DayOfWeek);
 					stUntil.wDay = Convert.ToUInt16(dtUntilDay.Day);
 					stUntil.wHour = Convert.ToUInt16(inUntilHour);
 					stUntil.wMinute = Convert.ToUInt16(inUntilMin);
-					stUntil.wSecond = Convert.ToUInt16(0);
+					stUntil.wSecond = 0;
 					stUntil.wMilliseconds = 0;
 				}
 				#region myCode
@@ -2700,21 +2700,21 @@ namespace mPhoneSchedule_SP
 					st = new SystemTime();
 					st.wYear = Convert.ToUInt16(DateTime.Now.Year);
 					st.wMonth = Convert.ToUInt16(DateTime.Now.Month);
-					st.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek); ;
+					st.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek);
 					st.wDay = Convert.ToUInt16(DateTime.Now.Day);
 					st.wHour = Convert.ToUInt16(inOnHour);
 					st.wMinute = Convert.ToUInt16(inOnMin);
-					st.wSecond = Convert.ToUInt16(0);
+					st.wSecond = 0;
 					st.wMilliseconds = 0;
 					SystemTime stOff;
 					stOff = new SystemTime();
 					stOff.wYear = Convert.ToUInt16(DateTime.Now.Year);
 					stOff.wMonth = Convert.ToUInt16(DateTime.Now.Month);
-					stOff.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek); ;
+					stOff.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek);
 					stOff.wDay = Convert.ToUInt16(DateTime.Now.Day);
 					stOff.wHour = Convert.ToUInt16(inOffHour);
 					stOff.wMinute = Convert.ToUInt16(inOffMin);
-					stOff.wSecond = Convert.ToUInt16(0);
+					stOff.wSecond = 0;
 					stOff.wMilliseconds = 0;
 
 					int intCurrentTime = (DateTime.Now.Hour * 60) + DateTime.Now.Minute;

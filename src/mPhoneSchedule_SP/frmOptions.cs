@@ -251,11 +251,11 @@ namespace mPhoneSchedule_SP
         // Write the Allow Close value
         if (cmbAllowClose.Text == "Yes")
         {
-          myVal = Convert.ToString(Convert.ToChar(Convert.ToInt32(1)));
+          myVal = Convert.ToString(Convert.ToChar(1));
         }
         else
         {
-          myVal = Convert.ToString(Convert.ToChar(Convert.ToInt32(0)));
+          myVal = Convert.ToString(Convert.ToChar(0));
         }
         myRegistry.WriteString(hk, "AllowClose", "REG_DWORD", myVal);
 
@@ -281,23 +281,23 @@ namespace mPhoneSchedule_SP
         // Write the Disable Audio Notification
         if (cmbDisableAudio.Text == "Yes")
         {
-          myVal = Convert.ToString(Convert.ToChar(Convert.ToInt32(1)));
+          myVal = Convert.ToString(Convert.ToChar(1));
         }
         else
         {
-          myVal = Convert.ToString(Convert.ToChar(Convert.ToInt32(0)));
+          myVal = Convert.ToString(Convert.ToChar(0));
         }
         myRegistry.WriteString(hk, "DisableAudio", "REG_DWORD", myVal);
 
         // Write the Bluetooth Mode
         if (cmbBluetoothMode.Text == "On (Connectable)")
         {
-          myVal = Convert.ToString(Convert.ToChar(Convert.ToInt32(1)));
+          myVal = Convert.ToString(Convert.ToChar(1));
         }
         else
         {
           // Any text but "On (Connectable)" stores 2, which Load shows as "Discoverable".
-          myVal = Convert.ToString(Convert.ToChar(Convert.ToInt32(2)));
+          myVal = Convert.ToString(Convert.ToChar(2));
         }
         myRegistry.WriteString(hk, "BluetoothMode", "REG_DWORD", myVal);
 
