@@ -318,8 +318,7 @@ namespace mPhoneSchedule
 
 					// The flag is passed to WriteString as a one-character string whose character
 					// code is the value, here 1, tagged REG_DWORD.
-					string stWrite = Convert.ToString(Convert.ToChar(1));
-					myRegistry.WriteString( hKey, "BluetoothSchedule", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "BluetoothSchedule", "REG_DWORD", Convert.ToString(Convert.ToChar(1)) );
 
 					// Write out current setting, i.e. looks what's happening elsewhere
 					myDisplayBluetoothStatus();
@@ -329,8 +328,7 @@ namespace mPhoneSchedule
 					radBluetoothOn.Enabled = false;
 					radBluetoothDiscoverable.Enabled = false;
 
-					string stWrite = Convert.ToString(Convert.ToChar(0));
-					myRegistry.WriteString( hKey, "BluetoothSchedule", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "BluetoothSchedule", "REG_DWORD", Convert.ToString(Convert.ToChar(0)) );
 
 					// With the schedule off, every manual Bluetooth menu item and button is
 					// re-enabled and the status text is cleared.
@@ -354,14 +352,12 @@ namespace mPhoneSchedule
 			// mode follows this button's state whichever radio button raised the change.
 			if (radBluetoothOn.Checked) {
 				if (hKey != 0) {
-					String stData = Convert.ToString( Convert.ToChar(1) );
-					myRegistry.WriteString(hKey, "BluetoothMode", "REG_DWORD",  stData);
+					myRegistry.WriteString(hKey, "BluetoothMode", "REG_DWORD", Convert.ToString(Convert.ToChar(1)));
 					myRegistry.CloseKey( hKey );
 				}
 			} else {
 				if (hKey != 0) {
-					String stData = Convert.ToString( Convert.ToChar(2) );
-					myRegistry.WriteString(hKey, "BluetoothMode", "REG_DWORD",  stData);
+					myRegistry.WriteString(hKey, "BluetoothMode", "REG_DWORD", Convert.ToString(Convert.ToChar(2)));
 					myRegistry.CloseKey( hKey );
 				}
 			}
@@ -493,12 +489,10 @@ namespace mPhoneSchedule
 			if (hKey != 0) {
 				if (chkFree.Checked) {	
 					inFree = 1;
-					string stWrite = Convert.ToString(Convert.ToChar(1));
-					myRegistry.WriteString( hKey, "Free", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "Free", "REG_DWORD", Convert.ToString(Convert.ToChar(1)) );
 				} else {
 					inFree = 0;
-					string stWrite = Convert.ToString(Convert.ToChar(0));
-					myRegistry.WriteString( hKey, "Free", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "Free", "REG_DWORD", Convert.ToString(Convert.ToChar(0)) );
 				}
 
 				myRegistry.CloseKey( hKey );
@@ -511,12 +505,10 @@ namespace mPhoneSchedule
 				// The stored flag is inverted: checking chkScreenOff writes DoNotScreenOff 0, and
 				// clearing it writes 1.
 				if (chkScreenOff.Checked) {	
-					string stWrite = Convert.ToString(Convert.ToChar(0));
-					myRegistry.WriteString( hKey, "DoNotScreenOff", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "DoNotScreenOff", "REG_DWORD", Convert.ToString(Convert.ToChar(0)) );
 				}
 				else {
-					string stWrite = Convert.ToString(Convert.ToChar(1));
-					myRegistry.WriteString( hKey, "DoNotScreenOff", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "DoNotScreenOff", "REG_DWORD", Convert.ToString(Convert.ToChar(1)) );
 				}
 
 				myRegistry.CloseKey( hKey );
@@ -531,12 +523,10 @@ namespace mPhoneSchedule
 					// inTentative keeps the in-memory copy in step with the registry value
 					// Tentative.
 					inTentative = 1;
-					string stWrite = Convert.ToString(Convert.ToChar(1));
-					myRegistry.WriteString( hKey, "Tentative", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "Tentative", "REG_DWORD", Convert.ToString(Convert.ToChar(1)) );
 				} else {
 					inTentative = 0;
-					string stWrite = Convert.ToString(Convert.ToChar(0));
-					myRegistry.WriteString( hKey, "Tentative", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "Tentative", "REG_DWORD", Convert.ToString(Convert.ToChar(0)) );
 				}
 
 				myRegistry.CloseKey( hKey );
@@ -552,12 +542,10 @@ namespace mPhoneSchedule
 				// inDoNotBusy to 0.
 				if (chkBusy.Checked) {	
 					inDoNotBusy = 0;
-					string stWrite = Convert.ToString(Convert.ToChar(0));
-					myRegistry.WriteString( hKey, "DoNotBusy", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "DoNotBusy", "REG_DWORD", Convert.ToString(Convert.ToChar(0)) );
 				} else {
 					inDoNotBusy = 1;
-					string stWrite = Convert.ToString(Convert.ToChar(1));
-					myRegistry.WriteString( hKey, "DoNotBusy", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "DoNotBusy", "REG_DWORD", Convert.ToString(Convert.ToChar(1)) );
 				}
 
 				myRegistry.CloseKey( hKey );
@@ -571,12 +559,10 @@ namespace mPhoneSchedule
 				if (chkOutOfOffice.Checked) {	
 					// inOutOfOffice and the OutOfOffice value always hold the same 0 or 1.
 					inOutOfOffice = 1;
-					string stWrite = Convert.ToString(Convert.ToChar(1));
-					myRegistry.WriteString( hKey, "OutOfOffice", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "OutOfOffice", "REG_DWORD", Convert.ToString(Convert.ToChar(1)) );
 				} else {
 					inOutOfOffice = 0;
-					string stWrite = Convert.ToString(Convert.ToChar(0));
-					myRegistry.WriteString( hKey, "OutOfOffice", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "OutOfOffice", "REG_DWORD", Convert.ToString(Convert.ToChar(0)) );
 				}
 
 				myRegistry.CloseKey( hKey );
@@ -589,12 +575,10 @@ namespace mPhoneSchedule
 			if (hKey != 0) {
 				// DisableAudio has no field copy here; only the registry value records it.
 				if (chkDisableAudio.Checked) {	
-					string stWrite = Convert.ToString(Convert.ToChar(1));
-					myRegistry.WriteString( hKey, "DisableAudio", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "DisableAudio", "REG_DWORD", Convert.ToString(Convert.ToChar(1)) );
 				}
 				else {
-					string stWrite = Convert.ToString(Convert.ToChar(0));
-					myRegistry.WriteString( hKey, "DisableAudio", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "DisableAudio", "REG_DWORD", Convert.ToString(Convert.ToChar(0)) );
 				}
 
 				myRegistry.CloseKey( hKey );
@@ -607,12 +591,10 @@ namespace mPhoneSchedule
 			if (hKey != 0) {
 				// AllowClose is stored straight from the check box, 1 when it is checked.
 				if (chkAllowClose.Checked) {	
-					string stWrite = Convert.ToString(Convert.ToChar(1));
-					myRegistry.WriteString( hKey, "AllowClose", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "AllowClose", "REG_DWORD", Convert.ToString(Convert.ToChar(1)) );
 				}
 				else {
-					string stWrite = Convert.ToString(Convert.ToChar(0));
-					myRegistry.WriteString( hKey, "AllowClose", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "AllowClose", "REG_DWORD", Convert.ToString(Convert.ToChar(0)) );
 				}
 
 				myRegistry.CloseKey( hKey );
@@ -626,12 +608,10 @@ namespace mPhoneSchedule
 				// This flag is inverted like DoNotScreenOff: a checked chkMinimize stores
 				// NoMinimize 0.
 				if (chkMinimize.Checked) {	
-					string stWrite = Convert.ToString(Convert.ToChar(0));
-					myRegistry.WriteString( hKey, "NoMinimize", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "NoMinimize", "REG_DWORD", Convert.ToString(Convert.ToChar(0)) );
 				}
 				else {
-					string stWrite = Convert.ToString(Convert.ToChar(1));
-					myRegistry.WriteString( hKey, "NoMinimize", "REG_DWORD", stWrite );
+					myRegistry.WriteString( hKey, "NoMinimize", "REG_DWORD", Convert.ToString(Convert.ToChar(1)) );
 				}
 
 				myRegistry.CloseKey( hKey );

@@ -30,10 +30,8 @@ namespace mPhoneSchedule
                 chkUseMonForAllDays.Checked = true;
 
                 chkMon.Checked = true;
-                Time tmMonOn = new Time(7, 30);
-                tbxMonOn.Time = tmMonOn;
-                Time tmMonOff = new Time(22, 30);
-                tbxMonOff.Time = tmMonOff;
+                tbxMonOn.Time = new Time(7, 30);
+                tbxMonOff.Time = new Time(22, 30);
 
                 chkTue.Checked = true;
                 chkWed.Checked = true;
@@ -183,26 +181,6 @@ namespace mPhoneSchedule
                         boUseThisDay = false;
                         break;
                 }
-
-                SystemTime stScheduleOn = new SystemTime();
-                stScheduleOn.wYear = Convert.ToUInt16(DateTime.Now.Year);
-                stScheduleOn.wMonth = Convert.ToUInt16(DateTime.Now.Month);
-                stScheduleOn.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek);
-                stScheduleOn.wDay = Convert.ToUInt16(DateTime.Now.Day);
-                stScheduleOn.wHour = Convert.ToUInt16(inOnHour);
-                stScheduleOn.wMinute = Convert.ToUInt16(inOnMin);
-                stScheduleOn.wSecond = 0;
-                stScheduleOn.wMilliseconds = 0;
-        
-                SystemTime stScheduleOff = new SystemTime();
-                stScheduleOff.wYear = Convert.ToUInt16(DateTime.Now.Year);
-                stScheduleOff.wMonth = Convert.ToUInt16(DateTime.Now.Month);
-                stScheduleOff.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek);
-                stScheduleOff.wDay = Convert.ToUInt16(DateTime.Now.Day);
-                stScheduleOff.wHour = Convert.ToUInt16(inOffHour);
-                stScheduleOff.wMinute = Convert.ToUInt16(inOffMin);
-                stScheduleOff.wSecond = 0;
-                stScheduleOff.wMilliseconds = 0;
 
                 int inCurrentMinuteOfDay = DateTime.Now.Hour * 60 + DateTime.Now.Minute;
 
@@ -495,13 +473,11 @@ namespace mPhoneSchedule
             {
                 if (chkMon.Checked)
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(0));
-                    myRegistry.WriteString(dwHkey, "NoMonSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoMonSch", "REG_DWORD", Convert.ToString(Convert.ToChar(0)));
                 }
                 else
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(1));
-                    myRegistry.WriteString(dwHkey, "NoMonSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoMonSch", "REG_DWORD", Convert.ToString(Convert.ToChar(1)));
                 }
                 myRegistry.CloseKey(dwHkey);
             }
@@ -544,13 +520,11 @@ namespace mPhoneSchedule
             {
                 if (chkTue.Checked)
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(0));
-                    myRegistry.WriteString(dwHkey, "NoTueSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoTueSch", "REG_DWORD", Convert.ToString(Convert.ToChar(0)));
                 }
                 else
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(1));
-                    myRegistry.WriteString(dwHkey, "NoTueSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoTueSch", "REG_DWORD", Convert.ToString(Convert.ToChar(1)));
                 }
                 myRegistry.CloseKey(dwHkey);
             }
@@ -593,13 +567,11 @@ namespace mPhoneSchedule
             {
                 if (chkWed.Checked)
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(0));
-                    myRegistry.WriteString(dwHkey, "NoWedSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoWedSch", "REG_DWORD", Convert.ToString(Convert.ToChar(0)));
                 }
                 else
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(1));
-                    myRegistry.WriteString(dwHkey, "NoWedSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoWedSch", "REG_DWORD", Convert.ToString(Convert.ToChar(1)));
                 }
                 myRegistry.CloseKey(dwHkey);
             }
@@ -643,13 +615,11 @@ namespace mPhoneSchedule
             {
                 if (chkThu.Checked)
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(0));
-                    myRegistry.WriteString(dwHkey, "NoThuSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoThuSch", "REG_DWORD", Convert.ToString(Convert.ToChar(0)));
                 }
                 else
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(1));
-                    myRegistry.WriteString(dwHkey, "NoThuSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoThuSch", "REG_DWORD", Convert.ToString(Convert.ToChar(1)));
                 }
                 myRegistry.CloseKey(dwHkey);
             }
@@ -692,13 +662,11 @@ namespace mPhoneSchedule
             {
                 if (chkFri.Checked)
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(0));
-                    myRegistry.WriteString(dwHkey, "NoFriSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoFriSch", "REG_DWORD", Convert.ToString(Convert.ToChar(0)));
                 }
                 else
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(1));
-                    myRegistry.WriteString(dwHkey, "NoFriSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoFriSch", "REG_DWORD", Convert.ToString(Convert.ToChar(1)));
                 }
                 myRegistry.CloseKey(dwHkey);
             }
@@ -741,13 +709,11 @@ namespace mPhoneSchedule
             {
                 if (chkSat.Checked)
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(0));
-                    myRegistry.WriteString(dwHkey, "NoSatSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoSatSch", "REG_DWORD", Convert.ToString(Convert.ToChar(0)));
                 }
                 else
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(1));
-                    myRegistry.WriteString(dwHkey, "NoSatSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoSatSch", "REG_DWORD", Convert.ToString(Convert.ToChar(1)));
                 }
 
                 myRegistry.CloseKey(dwHkey);
@@ -790,13 +756,11 @@ namespace mPhoneSchedule
             {
                 if (chkSun.Checked)
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(0));
-                    myRegistry.WriteString(dwHkey, "NoSunSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoSunSch", "REG_DWORD", Convert.ToString(Convert.ToChar(0)));
                 }
                 else
                 {
-                    String stRegValue = Convert.ToString(Convert.ToChar(1));
-                    myRegistry.WriteString(dwHkey, "NoSunSch", "REG_DWORD", stRegValue);
+                    myRegistry.WriteString(dwHkey, "NoSunSch", "REG_DWORD", Convert.ToString(Convert.ToChar(1)));
                 }
 
                 myRegistry.CloseKey(dwHkey);
@@ -819,10 +783,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxMonOn.Time.ToString();
-                myRegistry.WriteString(dwHkey, "MonSchOn", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "MonSchOn", "REG_SZ", tbxMonOn.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -843,10 +804,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxMonOff.Time.ToString();
-                myRegistry.WriteString(dwHkey, "MonSchOff", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "MonSchOff", "REG_SZ", tbxMonOff.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -857,10 +815,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxTueOn.Time.ToString();
-                myRegistry.WriteString(dwHkey, "TueSchOn", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "TueSchOn", "REG_SZ", tbxTueOn.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -871,10 +826,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxTueOff.Time.ToString();
-                myRegistry.WriteString(dwHkey, "TueSchOff", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "TueSchOff", "REG_SZ", tbxTueOff.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -885,10 +837,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxWedOn.Time.ToString();
-                myRegistry.WriteString(dwHkey, "WedSchOn", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "WedSchOn", "REG_SZ", tbxWedOn.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -899,10 +848,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxWedOff.Time.ToString();
-                myRegistry.WriteString(dwHkey, "WedSchOff", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "WedSchOff", "REG_SZ", tbxWedOff.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -913,10 +859,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxThuOn.Time.ToString();
-                myRegistry.WriteString(dwHkey, "ThuSchOn", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "ThuSchOn", "REG_SZ", tbxThuOn.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -927,10 +870,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxThuOff.Time.ToString();
-                myRegistry.WriteString(dwHkey, "ThuSchOff", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "ThuSchOff", "REG_SZ", tbxThuOff.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -941,10 +881,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxFriOn.Time.ToString();
-                myRegistry.WriteString(dwHkey, "FriSchOn", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "FriSchOn", "REG_SZ", tbxFriOn.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -955,10 +892,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxFriOff.Time.ToString();
-                myRegistry.WriteString(dwHkey, "FriSchOff", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "FriSchOff", "REG_SZ", tbxFriOff.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -969,10 +903,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxSatOn.Time.ToString();
-                myRegistry.WriteString(dwHkey, "SatSchOn", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "SatSchOn", "REG_SZ", tbxSatOn.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -983,10 +914,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxSatOff.Time.ToString();
-                myRegistry.WriteString(dwHkey, "SatSchOff", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "SatSchOff", "REG_SZ", tbxSatOff.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -997,10 +925,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxSunOn.Time.ToString();
-                myRegistry.WriteString(dwHkey, "SunSchOn", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "SunSchOn", "REG_SZ", tbxSunOn.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();
@@ -1011,10 +936,7 @@ namespace mPhoneSchedule
             uint dwHkey = myRegistry.OpenKey("HKLM", stAppKey);
             if (dwHkey != 0)
             {
-                string t;
-
-                t = tbxSunOff.Time.ToString();
-                myRegistry.WriteString(dwHkey, "SunSchOff", "REG_SZ", t);
+                myRegistry.WriteString(dwHkey, "SunSchOff", "REG_SZ", tbxSunOff.Time.ToString());
                 myRegistry.CloseKey(dwHkey);
             }
             mySetWakeUp();

@@ -30,8 +30,6 @@ namespace mPhoneSchedule {
 					chkUseMonForAllDays.Checked = true;
 				}
 
-				ReflectionIT.Time theTime = new ReflectionIT.Time();
-
 				inValue = myRegistry.ReadDWord(regKey, "NoMonSch");
                 if (inValue == 1) {
                     chkMon.Checked = false;
@@ -44,15 +42,13 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxMonOn.Time = theTime;
+                tbxMonOn.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
 
                 strValue = myRegistry.ReadString(regKey, "MonSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxMonOff.Time = theTime;
+                tbxMonOff.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 
                 if (chkMon.Checked) {
                     tbxMonOn.Enabled = true;
@@ -80,15 +76,13 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxTueOn.Time = theTime;
+                tbxTueOn.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
 
                 strValue = myRegistry.ReadString(regKey, "TueSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxTueOff.Time = theTime;
+                tbxTueOff.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 
                 if (chkTue.Checked){
 					if (!chkUseMonForAllDays.Checked){
@@ -124,15 +118,13 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxWedOn.Time = theTime;
+                tbxWedOn.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
 
                 strValue = myRegistry.ReadString(regKey, "WedSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxWedOff.Time = theTime;
+                tbxWedOff.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 
                 if (chkWed.Checked){
 					if (!chkUseMonForAllDays.Checked){
@@ -168,15 +160,13 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxThuOn.Time = theTime;
+                tbxThuOn.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
 
                 strValue = myRegistry.ReadString(regKey, "ThuSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxThuOff.Time = theTime;
+                tbxThuOff.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 
                 if (chkThu.Checked){
 					if (!chkUseMonForAllDays.Checked){
@@ -212,15 +202,13 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxFriOn.Time = theTime;
+                tbxFriOn.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
 
                 strValue = myRegistry.ReadString(regKey, "FriSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxFriOff.Time = theTime;
+                tbxFriOff.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 
                 if (chkFri.Checked){
 					if (!chkUseMonForAllDays.Checked){
@@ -256,15 +244,13 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxSatOn.Time = theTime;
+                tbxSatOn.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
 
                 strValue = myRegistry.ReadString(regKey, "SatSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxSatOff.Time = theTime;
+                tbxSatOff.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 
                 if (chkSat.Checked){
 					if (!chkUseMonForAllDays.Checked){
@@ -300,15 +286,13 @@ namespace mPhoneSchedule {
                 if (strValue.Length == 0){
                     strValue = "07:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxSunOn.Time = theTime;
+                tbxSunOn.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
 
                 strValue = myRegistry.ReadString(regKey, "SunSchOff");
                 if (strValue.Length == 0){
                     strValue = "22:30";
                 }
-                theTime = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
-                tbxSunOff.Time = theTime;
+                tbxSunOff.Time = new ReflectionIT.Time(Convert.ToInt16(strValue.Substring(0, 2)), Convert.ToInt16(strValue.Substring(3, 2)));
                 
                 if (chkSun.Checked){
 					if (!chkUseMonForAllDays.Checked){
@@ -1124,12 +1108,10 @@ namespace mPhoneSchedule {
             uint regKey = myRegistry.OpenKey("HKLM", stAppKey);
             if (regKey != 0) {
                 if (chkUseMonForAllDays.Checked) {
-                    string strCheck = Convert.ToString(Convert.ToChar(0));
-                    myRegistry.WriteString(regKey, "DoNotUseMonForAll", "REG_DWORD", strCheck);
+                    myRegistry.WriteString(regKey, "DoNotUseMonForAll", "REG_DWORD", Convert.ToString(Convert.ToChar(0)));
                 }
                 else {
-                    string strCheck = Convert.ToString(Convert.ToChar(1));
-                    myRegistry.WriteString(regKey, "DoNotUseMonForAll", "REG_DWORD", strCheck);
+                    myRegistry.WriteString(regKey, "DoNotUseMonForAll", "REG_DWORD", Convert.ToString(Convert.ToChar(1)));
                 }
                 myRegistry.CloseKey(regKey);
             }

@@ -144,10 +144,8 @@ namespace mPhoneSchedule_SP
         
         private void frmAbout_Load(object sender, System.EventArgs e)
         {
-            string temp = "";
-
-            temp = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            this.lblVersion.Text = temp.Substring(0, temp.Length - 2);
+            string ver = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            this.lblVersion.Text = ver.Substring(0, ver.Length - 2);
         }
         
         private void frmAbout_Resize(object sender, System.EventArgs e)

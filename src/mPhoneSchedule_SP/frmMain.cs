@@ -1173,10 +1173,8 @@ namespace mPhoneSchedule_SP
 					// Exact, case-sensitive match on the device's line name.
 					if (lpLineDevCaps.LineName == "Cellular Line")
 					{
-						int tapiDevice = i;
-						LINEMEDIAMODE tapimediaMode = LINEMEDIAMODE.INTERACTIVEVOICE | LINEMEDIAMODE.DATAMODEM;
 						// Opened for voice and data-modem media with monitor and owner privileges.
-						myLine = myTapi.CreateLine(tapiDevice, tapimediaMode, LINECALLPRIVILEGE.MONITOR | LINECALLPRIVILEGE.OWNER);
+						myLine = myTapi.CreateLine(i, LINEMEDIAMODE.INTERACTIVEVOICE | LINEMEDIAMODE.DATAMODEM, LINECALLPRIVILEGE.MONITOR | LINECALLPRIVILEGE.OWNER);
 						// Setting i to NumDevices ends the loop after the first match.
 						i = myTapi.NumDevices;
 					}
@@ -1509,8 +1507,6 @@ namespace mPhoneSchedule_SP
 						string stWave = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\phoneon.wav";
 						Sound sound = new Sound(stWave);
 						sound.Play();
-						stWave = null;
-						sound = null;
 					}
 					catch
 					{
@@ -1539,8 +1535,6 @@ namespace mPhoneSchedule_SP
 						string stWave = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\phoneoff.wav";
 						Sound sound = new Sound(stWave);
 						sound.Play();
-						stWave = null;
-						sound = null;
 					}
 				}
 				catch
@@ -2390,7 +2384,6 @@ namespace mPhoneSchedule_SP
 			try
 			{
 				string fnFolder = "\\Storage\\Windows\\StartUp\\mPhoneSchedule.lnk";
-				StringBuilder myline = new StringBuilder();
 				StreamReader myStreamReader = new StreamReader(fnFolder);
 				string myLine = myStreamReader.ReadLine();
 				myStreamReader.Close();
@@ -2418,7 +2411,6 @@ namespace mPhoneSchedule_SP
 			try
 			{
 				string fnFolder = "\\Storage\\Windows\\StartUp\\mPhoneSchedule.lnk";
-				StringBuilder myline = new StringBuilder();
 				StreamReader myStreamReader = new StreamReader(fnFolder);
 				string myLine = myStreamReader.ReadLine();
 				myStreamReader.Close();
@@ -2696,26 +2688,6 @@ namespace mPhoneSchedule_SP
 							inOffMin = Convert.ToInt16(stR.Substring(3, 2));
 							break;
 					}
-					SystemTime st;
-					st = new SystemTime();
-					st.wYear = Convert.ToUInt16(DateTime.Now.Year);
-					st.wMonth = Convert.ToUInt16(DateTime.Now.Month);
-					st.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek);
-					st.wDay = Convert.ToUInt16(DateTime.Now.Day);
-					st.wHour = Convert.ToUInt16(inOnHour);
-					st.wMinute = Convert.ToUInt16(inOnMin);
-					st.wSecond = 0;
-					st.wMilliseconds = 0;
-					SystemTime stOff;
-					stOff = new SystemTime();
-					stOff.wYear = Convert.ToUInt16(DateTime.Now.Year);
-					stOff.wMonth = Convert.ToUInt16(DateTime.Now.Month);
-					stOff.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek);
-					stOff.wDay = Convert.ToUInt16(DateTime.Now.Day);
-					stOff.wHour = Convert.ToUInt16(inOffHour);
-					stOff.wMinute = Convert.ToUInt16(inOffMin);
-					stOff.wSecond = 0;
-					stOff.wMilliseconds = 0;
 
 					int intCurrentTime = (DateTime.Now.Hour * 60) + DateTime.Now.Minute;
 					int intOffTime;
