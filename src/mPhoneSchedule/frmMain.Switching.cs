@@ -447,19 +447,19 @@ namespace mPhoneSchedule {
                     LINERADIOSUPPORT inRadioSupport;
                     NativeTapi.lineGetEquipmentState(myLine.hLine, out inEquipmentState, out inRadioSupport);
                     if (inEquipmentState.ToString() != "FULL"){
-						string strOn = "";
+						string strPin = "";
 						regKey = myRegistry.OpenKey("HKLM", stAppKey);
 						if (regKey != 0){
 							string strEncrypted = myRegistry.ReadString(regKey, "PIN");
-							strOn = myRegistration.UnHash(strEncrypted).Trim();
+							strPin = myRegistration.UnHash(strEncrypted).Trim();
 							myRegistry.CloseKey(regKey);
 						}
                         NativeTapi.lineSetEquipmentState(myLine.hLine, LINEEQUIPSTATE.FULL);
-						if (strOn.Length > 0){
-							IntPtr dwContext;
-							SimInitialize(IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, out dwContext);
-							SimUnlockPhone(dwContext, strOn, "");
-							SimDeinitialize(dwContext);
+						if (strPin.Length > 0){
+							IntPtr hSim;
+							SimInitialize(IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, out hSim);
+							SimUnlockPhone(hSim, strPin, "");
+							SimDeinitialize(hSim);
 						}
 						NativeTapi.lineRegister(myLine.hLine, LINEREGMODE.AUTOMATIC, "", LINEOPFORMAT.NONE);
                     }

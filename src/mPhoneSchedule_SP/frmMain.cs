@@ -1574,13 +1574,13 @@ namespace mPhoneSchedule_SP
 			if (KeyH != 0)
 			{
 				// DayOfWeek runs from Sunday 0 to Saturday 6; each case loads that day's times
-				// into the inOn/inOff fields and the next day's into the inMon locals, so Saturday
+				// into the inOn/inOff fields and the next day's into the inNext locals, so Saturday
 				// wraps round to Sunday.
 				UInt32 intDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek);
-				int inMonOnHour = 0;
-				int inMonOnMin = 0;
-				int inMonOffHour = 0;
-				int inMonOffMin = 0;
+				int inNextOnHour = 0;
+				int inNextOnMin = 0;
+				int inNextOffHour = 0;
+				int inNextOffMin = 0;
 				int inCurrentHour = DateTime.Now.Hour;
 				int inCurrentMin = DateTime.Now.Minute;
 				switch (intDayOfWeek)
@@ -1610,15 +1610,15 @@ namespace mPhoneSchedule_SP
 						{
 							stR = "07:30";
 						}
-						inMonOnHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOnMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOnHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOnMin = Convert.ToInt16(stR.Substring(3, 2));
 						stR = myRegistry.ReadString(KeyH, "MonSchOff");
 						if (stR.Length == 0)
 						{
 							stR = "22:30";
 						}
-						inMonOffHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOffMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOffHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOffMin = Convert.ToInt16(stR.Substring(3, 2));
 						break;
 					case 1: //Mon
 						inDayOff = myRegistry.ReadDWord(KeyH, "NoMonSch");
@@ -1642,15 +1642,15 @@ namespace mPhoneSchedule_SP
 						{
 							stR = "07:30";
 						}
-						inMonOnHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOnMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOnHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOnMin = Convert.ToInt16(stR.Substring(3, 2));
 						stR = myRegistry.ReadString(KeyH, "TueSchOff");
 						if (stR.Length == 0)
 						{
 							stR = "22:30";
 						}
-						inMonOffHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOffMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOffHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOffMin = Convert.ToInt16(stR.Substring(3, 2));
 						break;
 					case 2: //Tue
 						inDayOff = myRegistry.ReadDWord(KeyH, "NoTueSch");
@@ -1674,15 +1674,15 @@ namespace mPhoneSchedule_SP
 						{
 							stR = "07:30";
 						}
-						inMonOnHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOnMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOnHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOnMin = Convert.ToInt16(stR.Substring(3, 2));
 						stR = myRegistry.ReadString(KeyH, "WedSchOff");
 						if (stR.Length == 0)
 						{
 							stR = "22:30";
 						}
-						inMonOffHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOffMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOffHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOffMin = Convert.ToInt16(stR.Substring(3, 2));
 						break;
 					case 3: //Wed
 						inDayOff = myRegistry.ReadDWord(KeyH, "NoWedSch");
@@ -1706,15 +1706,15 @@ namespace mPhoneSchedule_SP
 						{
 							stR = "07:30";
 						}
-						inMonOnHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOnMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOnHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOnMin = Convert.ToInt16(stR.Substring(3, 2));
 						stR = myRegistry.ReadString(KeyH, "ThuSchOff");
 						if (stR.Length == 0)
 						{
 							stR = "22:30";
 						}
-						inMonOffHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOffMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOffHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOffMin = Convert.ToInt16(stR.Substring(3, 2));
 						break;
 					case 4: //Thu
 						inDayOff = myRegistry.ReadDWord(KeyH, "NoThuSch");
@@ -1738,15 +1738,15 @@ namespace mPhoneSchedule_SP
 						{
 							stR = "07:30";
 						}
-						inMonOnHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOnMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOnHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOnMin = Convert.ToInt16(stR.Substring(3, 2));
 						stR = myRegistry.ReadString(KeyH, "FriSchOff");
 						if (stR.Length == 0)
 						{
 							stR = "22:30";
 						}
-						inMonOffHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOffMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOffHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOffMin = Convert.ToInt16(stR.Substring(3, 2));
 						break;
 					case 5: //Fri
 						inDayOff = myRegistry.ReadDWord(KeyH, "NoFriSch");
@@ -1770,15 +1770,15 @@ namespace mPhoneSchedule_SP
 						{
 							stR = "07:30";
 						}
-						inMonOnHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOnMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOnHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOnMin = Convert.ToInt16(stR.Substring(3, 2));
 						stR = myRegistry.ReadString(KeyH, "SatSchOff");
 						if (stR.Length == 0)
 						{
 							stR = "22:30";
 						}
-						inMonOffHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOffMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOffHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOffMin = Convert.ToInt16(stR.Substring(3, 2));
 						break;
 					case 6: //Sat
 						inDayOff = myRegistry.ReadDWord(KeyH, "NoSatSch");
@@ -1802,29 +1802,29 @@ namespace mPhoneSchedule_SP
 						{
 							stR = "07:30";
 						}
-						inMonOnHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOnMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOnHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOnMin = Convert.ToInt16(stR.Substring(3, 2));
 						stR = myRegistry.ReadString(KeyH, "SunSchOff");
 						if (stR.Length == 0)
 						{
 							stR = "22:30";
 						}
-						inMonOffHour = Convert.ToInt16(stR.Substring(0, 2));
-						inMonOffMin = Convert.ToInt16(stR.Substring(3, 2));
+						inNextOffHour = Convert.ToInt16(stR.Substring(0, 2));
+						inNextOffMin = Convert.ToInt16(stR.Substring(3, 2));
 						break;
 				}
-				// st and stOff are today's on and off times; monOn and monOff further down are
+				// stOn and stOff are today's on and off times; nextOn and nextOff further down are
 				// tomorrow's.
-				SystemTime st;
-				st = new SystemTime();
-				st.wYear = Convert.ToUInt16(DateTime.Now.Year);
-				st.wMonth = Convert.ToUInt16(DateTime.Now.Month);
-				st.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek);
-				st.wDay = Convert.ToUInt16(DateTime.Now.Day);
-				st.wHour = Convert.ToUInt16(inOnHour);
-				st.wMinute = Convert.ToUInt16(inOnMin);
-				st.wSecond = 0;
-				st.wMilliseconds = 0;
+				SystemTime stOn;
+				stOn = new SystemTime();
+				stOn.wYear = Convert.ToUInt16(DateTime.Now.Year);
+				stOn.wMonth = Convert.ToUInt16(DateTime.Now.Month);
+				stOn.wDayOfWeek = Convert.ToUInt16(DateTime.Now.DayOfWeek);
+				stOn.wDay = Convert.ToUInt16(DateTime.Now.Day);
+				stOn.wHour = Convert.ToUInt16(inOnHour);
+				stOn.wMinute = Convert.ToUInt16(inOnMin);
+				stOn.wSecond = 0;
+				stOn.wMilliseconds = 0;
 
 				int inTimeOn;
 				// Minutes since midnight: 07:30 gives 450 and 22:30 gives 1350.
@@ -1847,33 +1847,33 @@ namespace mPhoneSchedule_SP
 
 				int inTimeOff;
 				inTimeOff = (inOffHour * 60) + inOffMin;
-				SystemTime monOn;
-				monOn = new SystemTime();
-				monOn.wYear = Convert.ToUInt16(objNextDay.Year);
-				monOn.wMonth = Convert.ToUInt16(objNextDay.Month);
-				monOn.wDayOfWeek = Convert.ToUInt16(objNextDay.DayOfWeek);
-				monOn.wDay = Convert.ToUInt16(objNextDay.Day);
-				monOn.wHour = Convert.ToUInt16(inMonOnHour);
-				monOn.wMinute = Convert.ToUInt16(inMonOnMin);
-				monOn.wSecond = 0;
-				monOn.wMilliseconds = 0;
+				SystemTime nextOn;
+				nextOn = new SystemTime();
+				nextOn.wYear = Convert.ToUInt16(objNextDay.Year);
+				nextOn.wMonth = Convert.ToUInt16(objNextDay.Month);
+				nextOn.wDayOfWeek = Convert.ToUInt16(objNextDay.DayOfWeek);
+				nextOn.wDay = Convert.ToUInt16(objNextDay.Day);
+				nextOn.wHour = Convert.ToUInt16(inNextOnHour);
+				nextOn.wMinute = Convert.ToUInt16(inNextOnMin);
+				nextOn.wSecond = 0;
+				nextOn.wMilliseconds = 0;
 
-				int inMonTimeOn;
-				inMonTimeOn = (inMonOnHour * 60) + inMonOnMin;
+				int inNextTimeOn;
+				inNextTimeOn = (inNextOnHour * 60) + inNextOnMin;
 				
-				SystemTime monOff;
-				monOff = new SystemTime();
-				monOff.wYear = Convert.ToUInt16(objNextDay.Year);
-				monOff.wMonth = Convert.ToUInt16(objNextDay.Month);
-				monOff.wDayOfWeek = Convert.ToUInt16(objNextDay.DayOfWeek);
-				monOff.wDay = Convert.ToUInt16(objNextDay.Day);
-				monOff.wHour = Convert.ToUInt16(inMonOffHour);
-				monOff.wMinute = Convert.ToUInt16(inMonOffMin);
-				monOff.wSecond = 0;
-				monOff.wMilliseconds = 0;
+				SystemTime nextOff;
+				nextOff = new SystemTime();
+				nextOff.wYear = Convert.ToUInt16(objNextDay.Year);
+				nextOff.wMonth = Convert.ToUInt16(objNextDay.Month);
+				nextOff.wDayOfWeek = Convert.ToUInt16(objNextDay.DayOfWeek);
+				nextOff.wDay = Convert.ToUInt16(objNextDay.Day);
+				nextOff.wHour = Convert.ToUInt16(inNextOffHour);
+				nextOff.wMinute = Convert.ToUInt16(inNextOffMin);
+				nextOff.wSecond = 0;
+				nextOff.wMilliseconds = 0;
 
-				int inMonTimeOff;
-				inMonTimeOff = (inMonOffHour * 60) + inMonOffMin;
+				int inNextTimeOff;
+				inNextTimeOff = (inNextOffHour * 60) + inNextOffMin;
 
 				int inCurrentTime;
 				inCurrentTime = (DateTime.Now.Hour * 60) + DateTime.Now.Minute;
@@ -1923,21 +1923,21 @@ namespace mPhoneSchedule_SP
 					stWakeTime = "Schedule: On at " + dtNext.ToShortTimeString();
 					stWakeReason = "Reason: Phone temporarily turned off";
 				}
-				else if (inCurrentTime >= inTimeOn & inCurrentTime >= inTimeOff & inMonTimeOn < inMonTimeOff)
+				else if (inCurrentTime >= inTimeOn & inCurrentTime >= inTimeOff & inNextTimeOn < inNextTimeOff)
 				{
 					// Both of today's times have passed and tomorrow's on comes before its off,
 					// e.g. now 23:00 (1380) with 07:30/22:30 every day: wake tomorrow at 07:30 to
 					// switch on.
-					stWake = monOn;
+					stWake = nextOn;
 					dtNext = new DateTime(stWake.wYear, stWake.wMonth, stWake.wDay, stWake.wHour, stWake.wMinute, stWake.wSecond);
 					stWakeTime = "Schedule: On tomorrow at " + dtNext.ToShortTimeString();
 					stWakeReason = "Reason: Scheduled";
 				}
-				else if (inCurrentTime >= inTimeOn & inCurrentTime >= inTimeOff & inMonTimeOn > inMonTimeOff)
+				else if (inCurrentTime >= inTimeOn & inCurrentTime >= inTimeOff & inNextTimeOn > inNextTimeOff)
 				{
 					// Both of today's times have passed and tomorrow runs overnight (on after
 					// off), so tomorrow's off comes first.
-					stWake = monOff;
+					stWake = nextOff;
 					dtNext = new DateTime(stWake.wYear, stWake.wMonth, stWake.wDay, stWake.wHour, stWake.wMinute, stWake.wSecond);
 					stWakeTime = "Schedule: Off tomorrow at " + dtNext.ToShortTimeString();
 					stWakeReason = "Reason: Scheduled";
@@ -1955,7 +1955,7 @@ namespace mPhoneSchedule_SP
 				{
 					// Between today's off and on in an overnight schedule, e.g. off 06:00, on
 					// 22:00, now 12:00: wake at 22:00 to switch on.
-					stWake = st;
+					stWake = stOn;
 					dtNext = new DateTime(stWake.wYear, stWake.wMonth, stWake.wDay, stWake.wHour, stWake.wMinute, stWake.wSecond);
 					stWakeTime = "Schedule: On at " + dtNext.ToShortTimeString();
 					stWakeReason = "Reason: Scheduled";
@@ -1964,7 +1964,7 @@ namespace mPhoneSchedule_SP
 				{
 					// Before both times with on first, e.g. 06:00 with 07:30/22:30: wake today at
 					// 07:30.
-					stWake = st;
+					stWake = stOn;
 					dtNext = new DateTime(stWake.wYear, stWake.wMonth, stWake.wDay, stWake.wHour, stWake.wMinute, stWake.wSecond);
 					stWakeTime = "Schedule: On at " + dtNext.ToShortTimeString();
 					stWakeReason = "Reason: Scheduled";
@@ -2383,19 +2383,19 @@ namespace mPhoneSchedule_SP
 			// "24#". Any error, such as a missing shortcut, is ignored.
 			try
 			{
-				string fnFolder = "\\Storage\\Windows\\StartUp\\mPhoneSchedule.lnk";
-				StreamReader myStreamReader = new StreamReader(fnFolder);
-				string myLine = myStreamReader.ReadLine();
+				string fnShortcut = "\\Storage\\Windows\\StartUp\\mPhoneSchedule.lnk";
+				StreamReader myStreamReader = new StreamReader(fnShortcut);
+				string stShortcut = myStreamReader.ReadLine();
 				myStreamReader.Close();
 				// Rewritten only when the line does not already end in "m", so repeated loads
 				// leave the file alone.
-				if (!(myLine.EndsWith("m")))
+				if (!(stShortcut.EndsWith("m")))
 				{
-					myLine = "\"" + Path.GetFullPath(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\" m";
-					myLine = Convert.ToString(myLine.Length) + "#" + myLine;
-					File.Delete (fnFolder);
-					StreamWriter myStreamWriter = new StreamWriter(fnFolder, false);
-					myStreamWriter.Write(myLine);
+					stShortcut = "\"" + Path.GetFullPath(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\" m";
+					stShortcut = Convert.ToString(stShortcut.Length) + "#" + stShortcut;
+					File.Delete (fnShortcut);
+					StreamWriter myStreamWriter = new StreamWriter(fnShortcut, false);
+					myStreamWriter.Write(stShortcut);
 					myStreamWriter.Close();
 				}
 			}
@@ -2410,17 +2410,17 @@ namespace mPhoneSchedule_SP
 			// quoted target alone and the new length prefix.
 			try
 			{
-				string fnFolder = "\\Storage\\Windows\\StartUp\\mPhoneSchedule.lnk";
-				StreamReader myStreamReader = new StreamReader(fnFolder);
-				string myLine = myStreamReader.ReadLine();
+				string fnShortcut = "\\Storage\\Windows\\StartUp\\mPhoneSchedule.lnk";
+				StreamReader myStreamReader = new StreamReader(fnShortcut);
+				string stShortcut = myStreamReader.ReadLine();
 				myStreamReader.Close();
-				if (myLine.EndsWith("m"))
+				if (stShortcut.EndsWith("m"))
 				{
-					myLine = "\"" + Path.GetFullPath(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\"";
-					myLine = Convert.ToString(myLine.Length) + "#" + myLine;
-					File.Delete (fnFolder);
-					StreamWriter myStreamWriter = new StreamWriter(fnFolder, false);
-					myStreamWriter.Write(myLine);
+					stShortcut = "\"" + Path.GetFullPath(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\"";
+					stShortcut = Convert.ToString(stShortcut.Length) + "#" + stShortcut;
+					File.Delete (fnShortcut);
+					StreamWriter myStreamWriter = new StreamWriter(fnShortcut, false);
+					myStreamWriter.Write(stShortcut);
 					myStreamWriter.Close();
 				}
 			}
@@ -2497,7 +2497,7 @@ namespace mPhoneSchedule_SP
 				// Update Bluetooth status.
 				myUpdateBluetoothStatus();
 				// Parse schedule.
-				bool boOnOff = false;
+				bool boUseThisDay = false;
 				Int32 intCurrentDay;
 				intCurrentDay = Convert.ToUInt16(DateTime.Now.DayOfWeek);
 				int inHour = DateTime.Now.Hour;
@@ -2516,11 +2516,11 @@ namespace mPhoneSchedule_SP
 							inDayOff = myRegistry.ReadDWord(KeyH, "NoSunSch");
 							if (inDayOff == 1)
 							{
-								boOnOff = false;
+								boUseThisDay = false;
 							}
 							else
 							{
-								boOnOff = true;
+								boUseThisDay = true;
 							}
 							stR = myRegistry.ReadString(KeyH, "SunSchOn");
 							if (stR.Length == 0)
@@ -2541,11 +2541,11 @@ namespace mPhoneSchedule_SP
 							inDayOff = myRegistry.ReadDWord(KeyH, "NoMonSch");
 							if (inDayOff == 1)
 							{
-								boOnOff = false;
+								boUseThisDay = false;
 							}
 							else
 							{
-								boOnOff = true;
+								boUseThisDay = true;
 							}
 							stR = myRegistry.ReadString(KeyH, "MonSchOn");
 							if (stR.Length == 0)
@@ -2566,11 +2566,11 @@ namespace mPhoneSchedule_SP
 							inDayOff = myRegistry.ReadDWord(KeyH, "NoTueSch");
 							if (inDayOff == 1)
 							{
-								boOnOff = false;
+								boUseThisDay = false;
 							}
 							else
 							{
-								boOnOff = true;
+								boUseThisDay = true;
 							}
 							stR = myRegistry.ReadString(KeyH, "TueSchOn");
 							if (stR.Length == 0)
@@ -2591,11 +2591,11 @@ namespace mPhoneSchedule_SP
 							inDayOff = myRegistry.ReadDWord(KeyH, "NoWedSch");
 							if (inDayOff == 1)
 							{
-								boOnOff = false;
+								boUseThisDay = false;
 							}
 							else
 							{
-								boOnOff = true;
+								boUseThisDay = true;
 							}
 							stR = myRegistry.ReadString(KeyH, "WedSchOn");
 							if (stR.Length == 0)
@@ -2616,11 +2616,11 @@ namespace mPhoneSchedule_SP
 							inDayOff = myRegistry.ReadDWord(KeyH, "NoThuSch");
 							if (inDayOff == 1)
 							{
-								boOnOff = false;
+								boUseThisDay = false;
 							}
 							else
 							{
-								boOnOff = true;
+								boUseThisDay = true;
 							}
 							stR = myRegistry.ReadString(KeyH, "ThuSchOn");
 							if (stR.Length == 0)
@@ -2641,11 +2641,11 @@ namespace mPhoneSchedule_SP
 							inDayOff = myRegistry.ReadDWord(KeyH, "NoFriSch");
 							if (inDayOff == 1)
 							{
-								boOnOff = false;
+								boUseThisDay = false;
 							}
 							else
 							{
-								boOnOff = true;
+								boUseThisDay = true;
 							}
 							stR = myRegistry.ReadString(KeyH, "FriSchOn");
 							if (stR.Length == 0)
@@ -2666,11 +2666,11 @@ namespace mPhoneSchedule_SP
 							inDayOff = myRegistry.ReadDWord(KeyH, "NoSatSch");
 							if (inDayOff == 1)
 							{
-								boOnOff = false;
+								boUseThisDay = false;
 							}
 							else
 							{
-								boOnOff = true;
+								boUseThisDay = true;
 							}
 							stR = myRegistry.ReadString(KeyH, "SatSchOn");
 							if (stR.Length == 0)
@@ -2729,7 +2729,7 @@ namespace mPhoneSchedule_SP
 							;
 						}
 					}
-					if (boOnOff == true)
+					if (boUseThisDay == true)
 					{
 						// When the on and off times are equal, the on switch starts first and sets
 						// boThreadRunning, so the off check below does nothing.

@@ -358,8 +358,8 @@ namespace mPhoneSchedule_SP
         {
           cmbAllowClose.Text = "No";
         }
-        int lMinimize = myRegistry.ReadDWord(hk, "NoMinimize");
-        if (lMinimize == 1)
+        int myNoMinimize = myRegistry.ReadDWord(hk, "NoMinimize");
+        if (myNoMinimize == 1)
         {
           cmbMinimize.Text = "No";
         }

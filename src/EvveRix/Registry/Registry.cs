@@ -99,7 +99,7 @@ namespace EvveRix.Registry
             RegCloseKey(hKey);
         }
         
-        public string ReadString(uint hKey, string stValue)
+        public string ReadString(uint hKey, string stValueName)
         {
         	int size; uint lpType; 
         	string stRetVal = ""; 
@@ -108,7 +108,7 @@ namespace EvveRix.Registry
         	// lpcbData counts bytes; the last char is kept for the terminating null.
         	size = 2 * (buf.Length - 1);
         	lpType = REG_SZ;
-        	RegQueryValueEx(hKey, stValue, 0, ref lpType, buf, ref size);
+        	RegQueryValueEx(hKey, stValueName, 0, ref lpType, buf, ref size);
         	
         	int i = 0;
         	do
@@ -151,7 +151,7 @@ namespace EvveRix.Registry
             return retVal;
         }
         
-        public int ReadDWord(uint hKey, string stValue)
+        public int ReadDWord(uint hKey, string stValueName)
         {
         	int size; uint lpType; int retVal;
         	char[] buf = new char[2]; 
@@ -159,7 +159,7 @@ namespace EvveRix.Registry
         	size = 2 * buf.Length;
         	lpType = REG_DWORD;
            
-			RegQueryValueEx(hKey, stValue, 0, ref lpType, buf, ref size);
+			RegQueryValueEx(hKey, stValueName, 0, ref lpType, buf, ref size);
         	
 			retVal = Convert.ToInt32(buf[0]);
 			return retVal;
