@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The menu-only edition (src/mPhoneSchedule_SP), one test a job.</summary>
+    /// <summary>The menu-only edition (src/mPhoneSchedule_SP).</summary>
     public class SmartphoneEditionTests : EditionFixture<mPhoneSchedule_SP.frmMain>
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The tabbed edition (src/mPhoneSchedule), one test a job.</summary>
+    /// <summary>The tabbed edition (src/mPhoneSchedule).</summary>
     public class TabbedEditionTests : EditionFixture<mPhoneSchedule.frmMain>
     {
         static readonly string Today = DateTime.Now.DayOfWeek.ToString().Substring(0, 3);

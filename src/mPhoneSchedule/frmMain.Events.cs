@@ -38,7 +38,7 @@ namespace mPhoneSchedule
 			}
 		}
 
-		// From tapi.h
+		// From bthutil.h
 		public enum RadioMode {
 			PowerOff    = 0,
 			/// <summary>
